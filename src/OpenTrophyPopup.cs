@@ -1,0 +1,62 @@
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+
+public class OpenTrophyPopup : PopupPanel
+{
+    public LootInTrophy lootSpacer;
+    public Transform lootGrid;
+    private List<LootInTrophy> lootList;
+
+    public void OpenTrophyPanel(Dictionary<string, int> loot)
+    {
+        // Existing grid children are reused; only the shortfall is instantiated below.
+        lootList = lootGrid.GetComponentsInChildren<LootInTrophy>().ToList();
+
+        int onBound;
+        int helper = 0;
+        if (loot != null && loot.Count > 0)
+        {
+            onBound = loot.Count - lootList.Count;
+            if (onBound > 0)
+            {
+                LootInTrophy newGO;
+                Vector3 tempPos;
+                for (int i = 0; i < onBound; i++)
+                {
+                    newGO = Instantiate(lootSpacer);
+                    newGO.transform.SetParent(lootGrid);
+                    newGO.transform.localScale = Vector3.one;
+                    tempPos = newGO.transform.localPosition;
+                    // Zero z keeps the new item in the grid's plane whatever position Instantiate
+                    // gave it.
+                    tempPos.z = 0f;
+                    newGO.transform.localPosition = tempPos;
+                    lootList.Add(newGO);
+                }
+            }
+
+            onBound = loot.Count;
+            for (int i = 0; i < onBound; i++)
+            {
+                helper++;
+                // Dictionary keys and values enumerate in the same order, so index i pairs a key
+                // with its own count.
+                lootList[i].SetLoot(loot.Keys.ElementAt(i), loot.Values.ElementAt(i));
+            }
+        }
+        // helper counts the filled slots; every slot after it is hidden, and with null or empty
+        // loot all of them are.
+        if (helper < lootList.Count)
+        {
+            onBound = lootList.Count;
+            for (int i = helper; i < onBound; i++)
+            {
+                lootList[i].gameObject.SetActive(false);
+            }
+        }
+
+        OpenPanel(false);
+    }
+
+}

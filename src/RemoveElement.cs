@@ -1,0 +1,21 @@
+using UnityEngine;
+using UnityEngine.UI;
+public class RemoveElement : MonoBehaviour
+{
+    [SerializeField]
+    private LayoutElement layoutElementPrefab;
+
+    public void Awake()
+    {
+        Button b = GetComponent<Button>();
+        b.onClick.AddListener(() =>
+        {
+            // Looked up on every click, so the pop goes to whichever ScrollSnap sits under this
+            // canvas at that moment.
+            Canvas parentCanvas = GetComponentInParent<Canvas>();
+            ScrollSnap snap = parentCanvas.GetComponentInChildren<ScrollSnap>();
+            snap.PopLayoutElement();
+        });
+
+    }
+}
