@@ -304,7 +304,7 @@ public class AI
         movesCount++;
         CardInfo card = _army.cards[nextCard];
         Vector2 pos = getMovePosition(card);
-        UnitInfo unitInfo = CardsFactory.instance.GetUnitInfo(_playerIndex, card, pos);
+        List<UnitInfo> unitInfo = CardsFactory.instance.GetUnitInfo(_playerIndex, card, pos);
 
         BattleManager.instance.MakeMove(new CardMove(unitInfo, GameTimer.instance.GetBattleTimeMs()));
         _army.RollBackCard(nextCard);

@@ -10,10 +10,10 @@ public class AddElement : MonoBehaviour
         Button b = GetComponent<Button>();
         b.onClick.AddListener(() =>
         {
-            // The canvas and ScrollSnap are looked up on every click, not once in Awake, so the
+            // The canvas and PageSnap are looked up on every click, not once in Awake, so the
             // current hierarchy is used.
             Canvas parentCanvas = GetComponentInParent<Canvas>();
-            ScrollSnap snap = parentCanvas.GetComponentInChildren<ScrollSnap>();
+            PageSnap snap = parentCanvas.GetComponentInChildren<PageSnap>();
             snap.PushLayoutElement(Instantiate(layoutElementPrefab));
         });
 

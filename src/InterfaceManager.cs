@@ -185,7 +185,7 @@ public class InterfaceManager : MonoBehaviour
         noAdsButton.onClick.AddListener(
             delegate ()
             {
-                AMEvents.Ad.OnCrossClicked();
+                AMEvents.Ad.Banner.OnCrossClicked();
             });
     }
 

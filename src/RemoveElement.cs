@@ -10,10 +10,10 @@ public class RemoveElement : MonoBehaviour
         Button b = GetComponent<Button>();
         b.onClick.AddListener(() =>
         {
-            // Looked up on every click, so the pop goes to whichever ScrollSnap sits under this
+            // Looked up on every click, so the pop goes to whichever PageSnap sits under this
             // canvas at that moment.
             Canvas parentCanvas = GetComponentInParent<Canvas>();
-            ScrollSnap snap = parentCanvas.GetComponentInChildren<ScrollSnap>();
+            PageSnap snap = parentCanvas.GetComponentInChildren<PageSnap>();
             snap.PopLayoutElement();
         });
 

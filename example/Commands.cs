@@ -1,0 +1,165 @@
+// The host's typed commands (one a line): wait, tap, drag, type, set, focus, screen, quit.
+using System;
+using System.Globalization;
+using System.Text;
+using System.Threading;
+using UnityEngine;
+using UnityEngine.UI;
+
+public class Commands
+{
+	readonly bool realTime;
+
+	/// <param name="realTime">Frames are paced to the wall clock, as a player runs them (the start); tests run them at once.</param>
+	public Commands(bool realTime)
+	{
+		this.realTime = realTime;
+	}
+
+	/// <summary>Runs one command line; false on quit.</summary>
+	public bool Run(string line)
+	{
+		string[] parts = line.Trim().Split(new[] { ' ' }, 2, StringSplitOptions.RemoveEmptyEntries);
+		if (parts.Length == 0)
+		{
+			return true;
+		}
+		string rest = parts.Length > 1 ? parts[1] : "";
+		try
+		{
+			switch (parts[0])
+			{
+				case "wait":
+					Wait(Number(rest));
+					break;
+				case "tap":
+					Tap(Find(rest));
+					break;
+				case "drag":
+					string[] drag = rest.Split(' ');
+					Drag(Find(drag[0]), Number(drag[1]), Number(drag[2]));
+					break;
+				case "type":
+					string[] typed = rest.Split(new[] { ' ' }, 2);
+					InputField field = Find(typed[0]).GetComponent<InputField>();
+					field.text = typed.Length > 1 ? typed[1] : "";
+					field.onEndEdit.Invoke(field.text);
+					break;
+				case "set":
+					string[] set = rest.Split(' ');
+					Find(set[0]).GetComponent<Slider>().value = Number(set[1]);
+					break;
+				case "focus":
+					Engine.SetFocus(rest == "on");
+					break;
+				case "screen":
+					Console.Write(Screen());
+					break;
+				case "quit":
+					return false;
+				default:
+					Console.WriteLine("unknown command: " + line);
+					break;
+			}
+		}
+		catch (Exception e)
+		{
+			Console.WriteLine("command failed: " + line + ": " + e.Message);
+		}
+		return true;
+	}
+
+	static float Number(string text)
+	{
+		return float.Parse(text, CultureInfo.InvariantCulture);
+	}
+
+	static GameObject Find(string path)
+	{
+		GameObject go = Engine.FindPath(path);
+		if (go == null)
+		{
+			throw new ArgumentException("no active object " + path);
+		}
+		return go;
+	}
+
+	public void Wait(float seconds)
+	{
+		if (!realTime)
+		{
+			Engine.Run(seconds);
+			return;
+		}
+		DateTime start = DateTime.UtcNow;
+		for (float passed = 0f; passed < seconds; passed += Engine.frameTime)
+		{
+			Engine.Step();
+			TimeSpan ahead = start.AddSeconds(passed + Engine.frameTime) - DateTime.UtcNow;
+			if (ahead > TimeSpan.Zero)
+			{
+				Thread.Sleep(ahead);
+			}
+		}
+	}
+
+	/// <summary>A click on a button or a toggle, or a press and release on a collider object.</summary>
+	public void Tap(GameObject go)
+	{
+		Button button = go.GetComponent<Button>();
+		Toggle toggle = go.GetComponent<Toggle>();
+		if (button != null)
+		{
+			if (button.interactable)
+			{
+				button.onClick.Invoke();
+			}
+		}
+		else if (toggle != null)
+		{
+			if (toggle.interactable)
+			{
+				toggle.isOn = !toggle.isOn;
+			}
+		}
+		else
+		{
+			Engine.MouseDown(go);
+			Engine.MouseUp(go);
+		}
+		Engine.Step();
+	}
+
+	/// <summary>Press on the object, move the mouse to field point (x, y) and release there.</summary>
+	public void Drag(GameObject go, float x, float y)
+	{
+		Engine.MouseDown(go);
+		Wait(0.2f);
+		Vector3 point = MyGame.instance != null ? MyGame.instance.FieldToScenePosition(new Vector2(x, y)) : new Vector3(x, y, 0f);
+		Engine.mousePosition = point;
+		Engine.MouseDrag(go);
+		Engine.Step();
+		Engine.MouseUp(go);
+		Engine.Step();
+	}
+
+	/// <summary>Each active Text: its path and its text.</summary>
+	public static string Screen()
+	{
+		StringBuilder screen = new StringBuilder();
+		foreach (GameObject go in Engine.AllObjects())
+		{
+			Text text = go.GetComponent<Text>();
+			if (text != null && go.activeInHierarchy && !string.IsNullOrEmpty(text.text))
+			{
+				screen.Append(PathOf(go.transform)).Append(": ").Append(text.text).Append('\n');
+			}
+		}
+		return screen.ToString();
+	}
+
+	public static string PathOf(Transform t)
+	{
+		return t.parent == null ? t.name : PathOf(t.parent) + "/" + t.name;
+	}
+}

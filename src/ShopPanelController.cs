@@ -1,0 +1,10 @@
+using UnityEngine;
+
+/// <summary>
+/// The shop panel and its purchase confirmation popup.
+/// </summary>
+public class ShopPanelController : MonoBehaviour
+{
+	public static ShopPanelController instance;
+	public ShopConfirmPanel confirmPanel;
+}

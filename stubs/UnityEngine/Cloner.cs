@@ -1,0 +1,111 @@
+// Stand-in for the Unity engine (UnityEngine): what Unity's serializer does for Instantiate (copying a hierarchy) and AddComponent (field defaults).
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Reflection;
+using UnityEngine.Events;
+
+namespace UnityEngine
+{
+    internal static class Cloner
+    {
+        const BindingFlags Fields = BindingFlags.DeclaredOnly | BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
+
+        // Copies the original's GameObject with its children and components; references into the copied hierarchy
+        // are pointed at the copies. Awake/OnEnable of the copy run here when it is active.
+        public static Object Clone(Object original)
+        {
+            GameObject src = original as GameObject ?? (original as Component)?.gameObject;
+            if (src is null) throw new NotSupportedException("Instantiate of " + original.GetType().Name);
+            var map = new Dictionary<Object, Object>(ReferenceEqualityComparer.Instance);
+            GameObject root = CopyTree(src, null, map);
+            root.name = src.name + "(Clone)";
+            root.transform.localPosition = src.transform.position;
+            root.transform.localRotation = src.transform.rotation;
+            root.transform.localScale = src.transform.lossyScale;
+            foreach (var pair in map)
+                if (pair.Key is Component c && !(c is Transform)) CopyFields(c, pair.Value, map);
+            if (src.activeSelf)
+            {
+                root.activeFlag = true;
+                Engine.ActiveChanged(root, true);
+            }
+            return map[original];
+        }
+
+        static GameObject CopyTree(GameObject src, Transform parent, Dictionary<Object, Object> map)
+        {
+            var go = new GameObject(src.name);
+            go.activeFlag = !(parent is null) && src.activeFlag;          // the root stays off until the copy is complete
+            if (src.transform is RectTransform) go.SetTransform(new RectTransform());
+            go.transform.CopyPose(src.transform);
+            if (!(parent is null)) { go.transform.parentTransform = parent; parent.children.Add(go.transform); }
+            map[src] = go;
+            map[src.transform] = go.transform;
+            foreach (Component c in src.components)
+                if (!(c is Transform) && !c.destroyed)
+                {
+                    var copy = (Component)Activator.CreateInstance(c.GetType(), true);
+                    go.Attach(copy);
+                    map[c] = copy;
+                }
+            foreach (Transform child in src.transform.children) CopyTree(child.gameObject, go.transform, map);
+            return go;
+        }
+
+        // Every instance field declared below the engine's base classes is copied; delegates are not (Unity does not serialize them).
+        static void CopyFields(Component from, Object to, Dictionary<Object, Object> map)
+        {
+            for (Type t = from.GetType(); t != typeof(MonoBehaviour) && t != typeof(Behaviour) && t != typeof(Component); t = t.BaseType)
+                foreach (FieldInfo f in t.GetFields(Fields))
+                    if (!typeof(Delegate).IsAssignableFrom(f.FieldType))
+                        f.SetValue(to, Map(f.GetValue(from), map));
+            if (from is Behaviour b) ((Behaviour)to).enabledFlag = b.enabledFlag;
+        }
+
+        static object Map(object value, Dictionary<Object, Object> map)
+        {
+            switch (value)
+            {
+                case null: return null;
+                case Object o: return map.TryGetValue(o, out Object copy) ? copy : o;
+                case UnityEventBase e: return e.CopyPersistent(x => x is Object o && map.TryGetValue(o, out Object c) ? c : x);
+                case Array a:
+                    var arr = (Array)a.Clone();
+                    if (!a.GetType().GetElementType().IsValueType)
+                        for (int i = 0; i < arr.Length; i++) arr.SetValue(Map(a.GetValue(i), map), i);
+                    return arr;
+                case IList list when value.GetType().IsGenericType && value.GetType().GetGenericTypeDefinition() == typeof(List<>):
+                    var copyList = (IList)Activator.CreateInstance(value.GetType());
+                    foreach (object item in list) copyList.Add(Map(item, map));
+                    return copyList;
+                default: return value;   // value types, strings and other objects as they are
+            }
+        }
+
+        // A component added to a scene object gets its serialized fields as Unity's serializer leaves them:
+        // strings "", arrays and lists empty, events and [Serializable] classes created.
+        public static void SerializedDefaults(object obj, int depth = 0)
+        {
+            for (Type t = obj.GetType(); t != null && t.Assembly != typeof(Object).Assembly; t = t.BaseType)
+                foreach (FieldInfo f in t.GetFields(Fields))
+                {
+                    if (f.IsInitOnly || f.IsDefined(typeof(NonSerializedAttribute)) || !f.IsPublic && !f.IsDefined(typeof(SerializeField))) continue;
+                    if (f.GetValue(obj) != null) continue;
+                    Type ft = f.FieldType;
+                    object v = null;
+                    if (ft == typeof(string)) v = "";
+                    else if (ft.IsArray && ft.GetArrayRank() == 1) v = Array.CreateInstance(ft.GetElementType(), 0);
+                    else if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>)) v = Activator.CreateInstance(ft);
+                    else if (ft.IsClass && !ft.IsAbstract && !typeof(Object).IsAssignableFrom(ft) && !typeof(Delegate).IsAssignableFrom(ft)
+                        && (typeof(UnityEventBase).IsAssignableFrom(ft) || ft.IsDefined(typeof(SerializableAttribute), false) && !ft.IsGenericType && !ft.FullName.StartsWith("System.") && depth < 7)
+                        && ft.GetConstructor(Type.EmptyTypes) != null)
+                    {
+                        v = Activator.CreateInstance(ft);
+                        SerializedDefaults(v, depth + 1);
+                    }
+                    if (v != null) f.SetValue(obj, v);
+                }
+        }
+    }
+}
