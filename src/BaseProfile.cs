@@ -5,7 +5,19 @@ using System;
 /// </summary>
 public class BaseProfile
 {
-	public static BaseProfile instance;
+	private static BaseProfile _instance;
+
+	public static BaseProfile instance
+	{
+		get
+		{
+			if (_instance == null)
+			{
+				_instance = new BaseProfile();
+			}
+			return _instance;
+		}
+	}
 	public static int[] expToNextLevel;
 
 	public event Action InterfaceValuesChanged;

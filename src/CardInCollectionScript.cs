@@ -16,6 +16,13 @@ public class CardInCollectionScript : MonoBehaviour
 	public Image UpArrow;
 	public Button button;
 
-	public static Sprite GetSpriteByID(int cardId) { throw new NotImplementedException(); }
+	/// <summary>
+	/// The card's picture; its name is the card id.
+	/// </summary>
+	public static Sprite GetSpriteByID(int cardId)
+	{
+		return Resources.Load<Sprite>("cards/" + cardId);
+	}
+
 	public void InitCardInCollection(int cardId, int level, int count, Action onClick) { throw new NotImplementedException(); }
 }
