@@ -1,4 +1,5 @@
 // Stand-in for the AMUtils JSON library (AMJSONObject): parsing and building handed on to System.Text.Json.
+using System.Collections.Generic;
 using System.Text.Json;
 using System.Text.Json.Nodes;
 
@@ -12,6 +13,9 @@ namespace AMUtils
 		public float n;
 		public string str;
 		public bool b;
+		/// <summary>An array's items, or an object's values in the order of keys.</summary>
+		public List<AMJSONObject> list = new List<AMJSONObject>();
+		public List<string> keys = new List<string>();
 
 		public bool IsNumber { get; private set; }
 		public bool IsString { get; private set; }
@@ -43,6 +47,21 @@ namespace AMUtils
 
 		void Read()
 		{
+			if (node is JsonArray array)
+			{
+				foreach (JsonNode item in array)
+				{
+					list.Add(new AMJSONObject(item));
+				}
+			}
+			if (node is JsonObject obj)
+			{
+				foreach (KeyValuePair<string, JsonNode> field in obj)
+				{
+					keys.Add(field.Key);
+					list.Add(new AMJSONObject(field.Value));
+				}
+			}
 			if (!(node is JsonValue value))
 			{
 				return;
