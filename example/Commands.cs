@@ -143,7 +143,7 @@ public class Commands
 		Engine.Step();
 	}
 
-	/// <summary>Each active Text: its path and its text.</summary>
+	/// <summary>Each active Text: its path and its text; each active Slider: its path and its value.</summary>
 	public static string Screen()
 	{
 		StringBuilder screen = new StringBuilder();
@@ -153,6 +153,11 @@ public class Commands
 			if (text != null && go.activeInHierarchy && !string.IsNullOrEmpty(text.text))
 			{
 				screen.Append(PathOf(go.transform)).Append(": ").Append(text.text).Append('\n');
+			}
+			Slider slider = go.GetComponent<Slider>();
+			if (slider != null && go.activeInHierarchy)
+			{
+				screen.Append(PathOf(go.transform)).Append(": ").Append(slider.value.ToString("0.###", CultureInfo.InvariantCulture)).Append('\n');
 			}
 		}
 		return screen.ToString();

@@ -1,3 +1,4 @@
+using System.Reflection;
 using GameServerStandIn;
 using UnityEngine;
 
@@ -12,6 +13,8 @@ public static class TestGame
 	{
 		Engine.quiet = true;
 		Engine.Reset();
+		// A fresh profile, as at process start (its PlayerPrefs went with Engine.Reset).
+		typeof(BaseProfile).GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
 		if (server != null)
 		{
 			server.Stop();

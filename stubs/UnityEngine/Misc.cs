@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine (UnityEngine): the attributes the scripts carry (inspector hints only) and UnityEngine.Purchasing.
+// Stand-in for the Unity engine (UnityEngine): the attributes the scripts carry (inspector hints only).
 using System;
 
 namespace UnityEngine
@@ -25,10 +25,4 @@ namespace UnityEngine
     }
     [AttributeUsage(AttributeTargets.Class)] public sealed class DisallowMultipleComponent : Attribute { }
     [AttributeUsage(AttributeTargets.Class)] public sealed class ExecuteInEditMode : Attribute { }
-}
-
-namespace UnityEngine.Purchasing
-{
-    // Only imported by the game; purchases go through the game's own store stand-in.
-    public enum PurchaseFailureReason { Unknown }
 }
