@@ -21,6 +21,10 @@ public static partial class Scenes
 		}
 		menu.shopToggle = menu.toggles[0];
 		menu.garageToggle = menu.toggles[1];
+		InfoPopupController info = Ui<InfoPopupController>("InfoPopup", canvas);
+		info.errorPopup = Ui<TextPopup>("ErrorPopup", canvas, false);
+		info.errorPopup.panel = info.errorPopup.GetComponent<PopupPanel>();
+		info.errorPopup.textLabel = Label("errorLabel", info.errorPopup.gameObject);
 		BuildMenu(managers, canvas, menu);
 		BuildShopPanel(canvas, menu.panels[0]);
 		BuildGaragePanel(canvas, menu.panels[1]);

@@ -1,12 +1,43 @@
-using System;
 using UnityEngine;
 
 /// <summary>
-/// The error popups: connection error and unknown error.
+/// The error popup of the scene: a connection error or an unknown (bad answer) error shown in its
+/// TextPopup, and HideErrors closing it.
 /// </summary>
 public class InfoPopupController : MonoBehaviour
 {
-	public static void HideErrors() { throw new NotImplementedException(); }
-	public static void ThrowConnectionError(bool flag) { throw new NotImplementedException(); }
-	public static void ThrowUnknownError(bool flag) { throw new NotImplementedException(); }
+	private static InfoPopupController instance;
+
+	public TextPopup errorPopup;
+
+	void Awake()
+	{
+		instance = this;
+	}
+
+	public static void HideErrors()
+	{
+		if (instance != null && instance.errorPopup.panel.isShowing)
+		{
+			instance.errorPopup.panel.ClosePanel();
+		}
+	}
+
+	public static void ThrowConnectionError(bool flag)
+	{
+		Show("connection_error");
+	}
+
+	public static void ThrowUnknownError(bool flag)
+	{
+		Show("unknown_error");
+	}
+
+	static void Show(string key)
+	{
+		if (instance != null)
+		{
+			instance.errorPopup.ShowMessage(Localization.GetText(key));
+		}
+	}
 }

@@ -1,15 +1,32 @@
 using System;
 
 /// <summary>
-/// The trophy tiers: cards each gives, and the gold price of opening one early.
+/// The trophy tiers (the cards each gives, the server's table), and the gold price of opening one
+/// early.
 /// </summary>
 public static class TrophyBalance
 {
 	public class TrophyBalanceString
 	{
+		public int tier;
 		public int cardsCount;
+
+		public TrophyBalanceString(int tier, int cardsCount)
+		{
+			this.tier = tier;
+			this.cardsCount = cardsCount;
+		}
 	}
 
-	public static TrophyBalanceString GetString(int tier) { throw new NotImplementedException(); }
+	private static readonly TrophyBalanceString[] _balance = { new TrophyBalanceString(3, 10), new TrophyBalanceString(4, 25) };
+
+	/// <summary>
+	/// The row of a tier, or null for an unknown one.
+	/// </summary>
+	public static TrophyBalanceString GetString(int tier)
+	{
+		return Array.Find(_balance, x => x.tier == tier);
+	}
+
 	public static int GetForseOpenCost(long endTime) { throw new NotImplementedException(); }
 }
