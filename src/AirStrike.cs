@@ -64,6 +64,13 @@ public class AirStrike : Support {
         }
     }
 
+    // The strike starts once its exit timer has run.
+    protected override void endExitTimer()
+    {
+        base.endExitTimer();
+        supportGo = true;
+    }
+
     override protected void doEffect()
     {
         float randomX;

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -25,11 +26,102 @@ public class MyGame : MonoBehaviour
 	public int tutorCnt;
 	public NTSound winSound;
 	public NTSound loseSound;
+	/// <summary>Player 0's left, right and main tower, then player 1's.</summary>
+	public BaseTower[] towers;
+
+	private AI ai;
 
 	public event Action<int, int, int> UpdateFinishData;
 
-	public Vector3 FieldToScenePosition(Vector2 fieldPos) { throw new NotImplementedException(); }
-	public Vector2 SceneToFieldPosition(Vector3 scenePos) { throw new NotImplementedException(); }
-	public float ValueSlider(int hp) { throw new NotImplementedException(); }
+	void Awake()
+	{
+		instance = this;
+		army = PlayerArmy();
+		int rows = BattleManager.FIELD_SIZE.r;
+		int cols = BattleManager.FIELD_SIZE.c;
+		battlefield = new int[rows, cols];
+		clickCards = new int[rows, cols];
+		for (int y = 0; y < rows; y++)
+		{
+			for (int x = 0; x < cols; x++)
+			{
+				bool river = y >= BattleManager.RIVER_FROM && y <= BattleManager.RIVER_TO;
+				bool bridge = Mathf.Abs(x - BattleManager.LEFT_BRIDGE.x) <= BattleManager.BRIDGE_HALF || Mathf.Abs(x - BattleManager.RIGHT_BRIDGE.x) <= BattleManager.BRIDGE_HALF;
+				battlefield[y, x] = river && !bridge ? 1 : 0;
+				clickCards[y, x] = y > BattleManager.RIVER_TO ? 1 : 0;
+			}
+		}
+		foreach (Vector2 tower in TowerPositions())
+		{
+			for (int y = (int)tower.y - 1; y <= (int)tower.y + 1; y++)
+			{
+				for (int x = (int)tower.x - 1; x <= (int)tower.x + 1; x++)
+				{
+					battlefield[y, x] = 1;
+				}
+			}
+		}
+	}
+
+	/// <summary>Player 0's army from the profile's deck setup, or a random one where it has none.</summary>
+	static Army PlayerArmy()
+	{
+		Deck deck = BaseProfile.instance.playersDeck;
+		List<int> setup = deck == null ? null : deck.setup[BaseProfile.instance.currentSet];
+		if (setup == null || setup.Count < 8 || setup.Contains(-1))
+		{
+			return new Army();
+		}
+		List<int> levels = setup.ConvertAll(id => Mathf.Max(1, deck.GetCardLevel(id)));
+		return new Army(setup, levels);
+	}
+
+	static Vector2[] TowerPositions()
+	{
+		return new[] { BattleManager.PLAYER1_LEFT_TOWER, BattleManager.PLAYER1_RIGHT_TOWER, BattleManager.PLAYER1_MAIN_TOWER,
+			BattleManager.PLAYER2_LEFT_TOWER, BattleManager.PLAYER2_RIGHT_TOWER, BattleManager.PLAYER2_MAIN_TOWER };
+	}
+
+	/// <summary>The towers join the battle with their army's tower cards (left, right, main); the AI takes player 1.</summary>
+	void Start()
+	{
+		ai = new AI(1, BaseProfile.instance.tutorial ? AI.TUTORIAL_AI : AI.SIMPLE_DEFENSE_AI);
+		Vector2[] positions = TowerPositions();
+		for (int i = 0; i < towers.Length; i++)
+		{
+			Army owner = i < 3 ? army : ai.army;
+			UnitInfo info = CardsFactory.instance.GetUnitInfo(i / 3, owner.towers[i % 3], positions[i], 1)[0];
+			towers[i].transform.position = FieldToScenePosition(info.position);
+			info.SetUnit(towers[i]);
+			towers[i].unitInfo = info;
+			BattleManager.instance.AddUnit(info);
+		}
+	}
+
+	void Update()
+	{
+		if (!BattleManager.instance.isBattleFinished)
+		{
+			ai.UpdateMe();
+		}
+	}
+
+	/// <summary>One scene unit a cell; player 0's half is at the bottom of the screen.</summary>
+	public Vector3 FieldToScenePosition(Vector2 fieldPos)
+	{
+		return new Vector3(fieldPos.x - BattleManager.ROCK.x, BattleManager.ROCK.y - fieldPos.y, 0f);
+	}
+
+	public Vector2 SceneToFieldPosition(Vector3 scenePos)
+	{
+		return new Vector2(scenePos.x + BattleManager.ROCK.x, BattleManager.ROCK.y - scenePos.y);
+	}
+
+	/// <summary>The health bar's x-scale: longer for more hp.</summary>
+	public float ValueSlider(int hp)
+	{
+		return Mathf.Clamp(hp / 1000f, 0.5f, 2f);
+	}
+
 	public void MoveHand() { throw new NotImplementedException(); }
 }

@@ -6,4 +6,11 @@ using UnityEngine;
 public class ToTheBattle : MonoBehaviour
 {
 	public static EnemyProfile enemyProfile;
+
+	/// <summary>Starts a normal (not tutorial) battle.</summary>
+	public void StartBattle()
+	{
+		BaseProfile.instance.tutorial = false;
+		Main.instance.LoadScene("Game");
+	}
 }

@@ -207,8 +207,8 @@ public class Troops : Destroyable
         }
         else
         {
-            slider.transform.localPosition = new Vector2(slider.transform.localPosition.x, slider.transform.localPosition.y + selfSprite.sprite.bounds.size.y);
-            imageLevel.transform.localPosition = new Vector2(slider.transform.localPosition.x, slider.transform.localPosition.y + selfSprite.sprite.bounds.size.y);
+            slider.transform.localPosition = new Vector2(slider.transform.localPosition.x, slider.transform.localPosition.y);
+            imageLevel.transform.localPosition = new Vector2(slider.transform.localPosition.x, slider.transform.localPosition.y);
         }
     }
 

@@ -189,11 +189,11 @@ public class Unit : MonoBehaviour {
             {
                 return;
             }
-            // Negative while the birth time is still ahead; its absolute value drives the timer
-            // fill and the arrow's rotation.
+            // Negative while the birth time is still ahead; the part of the exit time still to
+            // run drives the timer fill and the arrow's rotation.
             float exitTime = (float)(GameTimer.instance.GetGlobalTimeMs () - unitInfo.bornGlobalTimeMs);
             if (exitTime < 0) {
-                updateExitTimer(-exitTime);
+                updateExitTimer(-exitTime / unitInfo.cardInfo.exit_time);
             } else {
                 endExitTimer();
                 isInited = true;

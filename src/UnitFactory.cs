@@ -9,6 +9,26 @@ public class UnitFactory : MonoBehaviour
 {
 	public static UnitFactory instance;
 
-	public void CreateUnits(List<UnitInfo> units) { throw new NotImplementedException(); }
-	public void CreateUnits(List<UnitInfo> units, int count) { throw new NotImplementedException(); }
+	void Awake()
+	{
+		instance = this;
+	}
+
+	/// <summary>Setting unitInfo runs the unit's init, so the unit is set on its info first.</summary>
+	public void CreateUnits(List<UnitInfo> units)
+	{
+		foreach (UnitInfo info in units)
+		{
+			GameObject go = (GameObject)Instantiate(UnitPrefabManager.instance.GetPrefab(info.cardInfo.name));
+			go.transform.position = MyGame.instance.FieldToScenePosition(info.position);
+			Unit unit = go.GetComponent<Unit>();
+			info.SetUnit(unit);
+			unit.unitInfo = info;
+		}
+	}
+
+	public void CreateUnits(List<UnitInfo> units, int count)
+	{
+		CreateUnits(units);
+	}
 }

@@ -53,17 +53,34 @@ namespace UnityEngine
             return go;
         }
 
-        // Every instance field declared below the engine's base classes is copied; delegates are not (Unity does not serialize them).
-        static void CopyFields(Component from, Object to, Dictionary<Object, Object> map)
+        // The engine's own components are copied whole; of the game's classes only the serialized fields are, as
+        // Unity's serializer does: the others keep what the copy's constructor gave them. Delegates are never copied.
+        static void CopyFields(object from, object to, Dictionary<Object, Object> map, int depth = 0)
         {
-            for (Type t = from.GetType(); t != typeof(MonoBehaviour) && t != typeof(Behaviour) && t != typeof(Component); t = t.BaseType)
+            for (Type t = from.GetType(); t != typeof(object) && t != typeof(MonoBehaviour) && t != typeof(Behaviour) && t != typeof(Component); t = t.BaseType)
                 foreach (FieldInfo f in t.GetFields(Fields))
-                    if (!typeof(Delegate).IsAssignableFrom(f.FieldType))
-                        f.SetValue(to, Map(f.GetValue(from), map));
+                    if (t.Assembly == typeof(Object).Assembly ? !typeof(Delegate).IsAssignableFrom(f.FieldType) : Serialized(f))
+                        f.SetValue(to, Map(f.GetValue(from), map, depth));
             if (from is Behaviour b) ((Behaviour)to).enabledFlag = b.enabledFlag;
         }
 
-        static object Map(object value, Dictionary<Object, Object> map)
+        static bool Serialized(FieldInfo f)
+        {
+            return !f.IsInitOnly && !f.IsDefined(typeof(NonSerializedAttribute)) && (f.IsPublic || f.IsDefined(typeof(SerializeField)))
+                && SerializableType(f.FieldType, true);
+        }
+
+        // Primitives, enums, strings, engine objects and values, events, [Serializable] classes, and arrays or lists of them.
+        static bool SerializableType(Type t, bool container)
+        {
+            if (container && t.IsArray) return t.GetArrayRank() == 1 && SerializableType(t.GetElementType(), false);
+            if (container && t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)) return SerializableType(t.GetGenericArguments()[0], false);
+            if (t.IsPrimitive || t.IsEnum || t == typeof(string) || typeof(Object).IsAssignableFrom(t) || typeof(UnityEventBase).IsAssignableFrom(t)) return true;
+            if (t.Assembly == typeof(Object).Assembly) return t.IsValueType;
+            return (t.Attributes & TypeAttributes.Serializable) != 0 && !t.IsGenericType && !typeof(Delegate).IsAssignableFrom(t) && !t.FullName.StartsWith("System.");
+        }
+
+        static object Map(object value, Dictionary<Object, Object> map, int depth)
         {
             switch (value)
             {
@@ -73,13 +90,20 @@ namespace UnityEngine
                 case Array a:
                     var arr = (Array)a.Clone();
                     if (!a.GetType().GetElementType().IsValueType)
-                        for (int i = 0; i < arr.Length; i++) arr.SetValue(Map(a.GetValue(i), map), i);
+                        for (int i = 0; i < arr.Length; i++) arr.SetValue(Map(a.GetValue(i), map, depth), i);
                     return arr;
                 case IList list when value.GetType().IsGenericType && value.GetType().GetGenericTypeDefinition() == typeof(List<>):
                     var copyList = (IList)Activator.CreateInstance(value.GetType());
-                    foreach (object item in list) copyList.Add(Map(item, map));
+                    foreach (object item in list) copyList.Add(Map(item, map, depth));
                     return copyList;
-                default: return value;   // value types, strings and other objects as they are
+                case string _: return value;
+                case object o when depth < 7 && !o.GetType().IsValueType && o.GetType().Assembly != typeof(Object).Assembly && SerializableType(o.GetType(), false):
+                    // a [Serializable] class of the game is copied by value
+                    object copyObject = o.GetType().GetConstructor(Fields, Type.EmptyTypes) != null
+                        ? Activator.CreateInstance(o.GetType(), true) : System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(o.GetType());
+                    CopyFields(o, copyObject, map, depth + 1);
+                    return copyObject;
+                default: return value;
             }
         }
 
