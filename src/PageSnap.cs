@@ -292,9 +292,8 @@ public class PageSnap : UIBehaviour
 
     private int CalculateMaxIndex()
     {
-        // This equals the element count, so index count is accepted as one stride past the last
-        // element.
-        return LayoutElementCount();
+        // The last element's index.
+        return LayoutElementCount() - 1;
     }
 
     private void LerpToElement()

@@ -36,8 +36,8 @@ public class TextPopup : MonoBehaviour {
 
     public void ShowMessage (string message)
     {
-        SetText(message);
         panel.OpenPanel (false);
+        SetText(message);
     }
 
 }

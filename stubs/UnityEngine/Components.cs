@@ -70,11 +70,14 @@ namespace UnityEngine
         public float spatialBlend { get; set; }
         public float time { get; set; }
         public bool isPlaying { get; private set; }
-        public void Play() { isPlaying = true; time = 0; }
+        // Plays from `time` (a position set before Play is kept, as Unity seeks there); Stop rewinds to 0.
+        public void Play() => isPlaying = true;
         public void Stop() { isPlaying = false; time = 0; }
         public void Pause() => isPlaying = false;
         public void UnPause() => isPlaying = true;
-        public void PlayOneShot(AudioClip clip) { }
+        // The one-shots played so far (a sound plays nothing here; a test reads this).
+        public int oneShots { get; private set; }
+        public void PlayOneShot(AudioClip clip) => oneShots++;
     }
 
     public sealed class Animator : Experimental.Director.DirectorPlayer
