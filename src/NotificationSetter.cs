@@ -1,5 +1,5 @@
-using System;
 using UnityEngine;
+using DeviceNotifications;
 
 /// <summary>
 /// Schedules the device's local reminder notifications.
@@ -9,5 +9,20 @@ public class NotificationSetter : MonoBehaviour
 	public static NotificationSetter instance;
 	public int delaySeconds;
 
-	public void SetNotifWithDialog() { throw new NotImplementedException(); }
+	void Awake()
+	{
+		instance = this;
+	}
+
+	/// <summary>
+	/// A reminder in delaySeconds, only when the player allowed notifications in the settings
+	/// (NotificationToggle's "AllowNotification"; no choice yet means off).
+	/// </summary>
+	public void SetNotifWithDialog()
+	{
+		if (PlayerPrefs.GetInt("AllowNotification", 0) == 1)
+		{
+			LocalNotification.SendNotification(delaySeconds, Localization.GetText("open"));
+		}
+	}
 }

@@ -10,8 +10,9 @@ public class OpenTrophyPopup : PopupPanel
 
     public void OpenTrophyPanel(Dictionary<string, int> loot)
     {
-        // Existing grid children are reused; only the shortfall is instantiated below.
-        lootList = lootGrid.GetComponentsInChildren<LootInTrophy>().ToList();
+        // Existing grid children are reused, hidden ones too (the popup is closed when this runs);
+        // only the shortfall is instantiated below.
+        lootList = lootGrid.GetComponentsInChildren<LootInTrophy>(true).ToList();
 
         int onBound;
         int helper = 0;
@@ -42,6 +43,7 @@ public class OpenTrophyPopup : PopupPanel
                 helper++;
                 // Dictionary keys and values enumerate in the same order, so index i pairs a key
                 // with its own count.
+                lootList[i].gameObject.SetActive(true);
                 lootList[i].SetLoot(loot.Keys.ElementAt(i), loot.Values.ElementAt(i));
             }
         }

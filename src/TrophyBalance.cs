@@ -28,5 +28,13 @@ public static class TrophyBalance
 		return Array.Find(_balance, x => x.tier == tier);
 	}
 
-	public static int GetForseOpenCost(long endTime) { throw new NotImplementedException(); }
+	/// <summary>
+	/// Gold to open a trophy at once, the server's price: one for each minute begun of the time
+	/// left until its end time (seconds, on TrophyManager's clock), at least 1.
+	/// </summary>
+	public static int GetForseOpenCost(long endTime)
+	{
+		long secondsLeft = endTime - TrophyManager.instance.localTime;
+		return (int)Math.Max(1, (secondsLeft + 59) / 60);
+	}
 }

@@ -176,10 +176,10 @@ public class TrophyObject : MonoBehaviour
                                 {
                                     if (TrophyManager.instance.startTrophyDialogPopup != null)
                                     {
-                                        // Passes the full duration here, while the in-progress
-                                        // click passes endTime. The dialog overload takes the cost
-                                        // basis as its fourth argument.
-                                        TrophyManager.instance.startTrophyDialogPopup.OpenDialogPanel(image.sprite, TrophyManager.TimeToString(openTime), openTime, ForseOpenTrophy, type);
+                                        // A closed slot has no end time yet, so it passes the end a
+                                        // research started now would have, as the in-progress click
+                                        // passes endTime. The cost basis is the third argument.
+                                        TrophyManager.instance.startTrophyDialogPopup.OpenDialogPanel(image.sprite, TrophyManager.TimeToString(openTime), TrophyManager.instance.localTime + openTime, ForseOpenTrophy, type);
                                     }
                                     else
                                     {
@@ -559,8 +559,8 @@ public class TrophyObject : MonoBehaviour
     private void ForseOpenTrophy()
     {
         // The gold check runs on the client using the same cost function that is deducted on
-        // success, so both depend on endTime.
-        if (!sendOpenReq && BaseProfile.instance.gold >= TrophyBalance.GetForseOpenCost(endTime))
+        // success, so both depend on endTime. A closed slot (endTime -1) is priced as if started now.
+        if (!sendOpenReq && BaseProfile.instance.gold >= TrophyBalance.GetForseOpenCost(endTime < 0 ? TrophyManager.instance.localTime + openTime : endTime))
         {
             StartCoroutine(IEForseOpenTrophy());
         }
@@ -614,7 +614,7 @@ public class TrophyObject : MonoBehaviour
                 TrophyManager.instance.RemoveTimer(ID);
                 // Gold is deducted locally with the same cost formula. The server response does
                 // not carry a new balance here.
-                BaseProfile.instance.gold -= TrophyBalance.GetForseOpenCost(endTime);
+                BaseProfile.instance.gold -= TrophyBalance.GetForseOpenCost(endTime < 0 ? TrophyManager.instance.localTime + openTime : endTime);
                 TrophyManager.instance.OpenTrophyByWWWString(wwwString);
                 switch (slotID)
                 {
