@@ -84,9 +84,10 @@ public class ShopBalance {
     }
 
     /// <summary>
-    /// Empties the list in place. The cached row is left as it is.
+    /// Empties the list in place and forgets the cached row.
     /// </summary>
     public static void ClearBalance() {
+        _lastAskedString = null;
         if (_balance == null) {
             _balance = new List<ShopBalanceString>();
         } else {

@@ -7,4 +7,9 @@ public class ShopPanelController : MonoBehaviour
 {
 	public static ShopPanelController instance;
 	public ShopConfirmPanel confirmPanel;
+
+	void Awake()
+	{
+		instance = this;
+	}
 }
