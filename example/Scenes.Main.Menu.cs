@@ -32,6 +32,7 @@ public static partial class Scenes
 		LoadingAtMainScript overlay = Ui<LoadingAtMainScript>("LoadingAtMain", canvas);
 		overlay.progressUpdateSlider = Ui<Slider>("progressUpdateSlider", overlay.gameObject);
 		overlay.progressUpdateSlider.value = 0.8f;
-		overlay.panelsToPreload = menu.panels.ToArray();
+		// The settings panel is left out: it would read the sound volume while the overlay mutes it.
+		overlay.panelsToPreload = menu.panels.GetRange(0, 3).ToArray();
 	}
 }

@@ -29,7 +29,7 @@ public class MainMenuTests
 		Assert.Equal(p.uid, BaseProfile.instance.uniqueid);
 		Assert.Equal(new[] { "100", "500", "1", "0/20", "0" }, new[] { Label("goldLabel"), Label("metalLabel"), Label("levelLabel"), Label("expLabel"), Label("ratingLabel") });
 		Assert.Equal(p.name, TestGame.Find<InputField>("playerName").text);
-		Assert.Equal(8, BaseProfile.instance.playersDeck.allAvailableCards.Count);
+		Assert.Equal(p.cards.Count, BaseProfile.instance.playersDeck.allAvailableCards.Count);
 		Assert.Equal("TROPHY3", ShopBalance.GetType(6));
 		Assert.Equal(4, ProfileManager.instance.trophySlots.list.Count);
 

@@ -71,7 +71,7 @@ namespace GameServerStandIn
                 uid = uid, deviceId = deviceId, name = "Player" + uid,
                 country = 0, gold = 100, metal = 500, exp = 0, level = 1, rating = 0,
             };
-            for (int id = 1; id <= 8; id++)
+            for (int id = 1; id <= 10; id++)
                 p.cards.Add(new OwnedCard { id = id, count = 3, level = 1, shopCost = 1 });
             p.setups = new int[3][];
             for (int i = 0; i < 3; i++)
