@@ -242,7 +242,7 @@ public class AI
         else
         {
             if (BattleManager.instance.GetPlayerOil(_playerIndex) >= GetCardCost(nextCard)
-                && (GameTimer.instance.GetBattleTimeMs() / (movesCount + 1)) >= 30)
+                && (GameTimer.instance.GetBattleTimeMs() / (movesCount + 1)) >= 30000)
             {
                 MakeMove();
             }

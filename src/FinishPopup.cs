@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 
 /// <summary>
@@ -11,5 +10,18 @@ public class FinishPopup : MonoBehaviour
 	public FinishSelector FhSt;
 	public LightningControl LtCt;
 
-	public void Configure(int success) { throw new NotImplementedException(); }
+	/// <summary>1 a win, -1 a loss, anything else a draw.</summary>
+	public int success;
+
+	public void Configure(int success)
+	{
+		this.success = success;
+		panel.OpenPanel(false);
+	}
+
+	/// <summary>The continue button: back to the menu through the loading page's reload.</summary>
+	public void Continue()
+	{
+		LoadingPageScript.LoadMainPageScene();
+	}
 }

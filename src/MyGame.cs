@@ -1,6 +1,8 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
+using AMUtils;
 using UnityEngine.UI;
 
 /// <summary>
@@ -28,8 +30,10 @@ public class MyGame : MonoBehaviour
 	public NTSound loseSound;
 	/// <summary>Player 0's left, right and main tower, then player 1's.</summary>
 	public BaseTower[] towers;
+	public StarFinishPopup finishPopup;
 
 	private AI ai;
+	private bool finished;
 
 	public event Action<int, int, int> UpdateFinishData;
 
@@ -96,6 +100,22 @@ public class MyGame : MonoBehaviour
 			towers[i].unitInfo = info;
 			BattleManager.instance.AddUnit(info);
 		}
+		// The hand shows its four cards and the next one from the start; they are played once CardsManager wires them.
+		for (int i = 0; i < cManager.deckCards.Length; i++)
+		{
+			cManager.deckCards[i].textCard.text = army.cards[i].cost + string.Empty;
+			cManager.deckCards[i].selfSprite.sprite = CardInCollectionScript.GetSpriteByID(army.cards[i].id);
+		}
+		fiveCard.sprite = CardInCollectionScript.GetSpriteByID(army.cards[4].id);
+		if (BaseProfile.instance.tutorial)
+		{
+			foreach (GameObject marker in kol)
+			{
+				marker.SetActive(true);
+			}
+			tutorialHand.SetActive(true);
+			MoveHand();
+		}
 	}
 
 	void Update()
@@ -103,6 +123,59 @@ public class MyGame : MonoBehaviour
 		if (!BattleManager.instance.isBattleFinished)
 		{
 			ai.UpdateMe();
+		}
+		else if (!finished)
+		{
+			finished = true;
+			FinishBattle();
+		}
+	}
+
+	/// <summary>
+	/// Each side's stars are its crowns, all three for the side that took the other's main tower; more stars win.
+	/// The finish popup opens and the result goes to the server, whose answer the popup shows.
+	/// </summary>
+	void FinishBattle()
+	{
+		int stars = Stars(playerIndex);
+		int stars2 = Stars(1 - playerIndex);
+		int success = stars > stars2 ? 1 : stars < stars2 ? -1 : 0;
+		cManager.HandleDeck(false);
+		finishPopup.Configure(success, stars, stars2);
+		if (success == -1)
+		{
+			BaseProfile.instance.loseGame = true;
+		}
+		StartCoroutine(ReportResult(success, stars, stars2));
+	}
+
+	int Stars(int player)
+	{
+		bool enemyMainFallen = !BattleManager.instance.HasUnit(towers[3 * (1 - player) + 2].unitInfo);
+		return enemyMainFallen ? 3 : Mathf.Min(3, BattleManager.instance.GetPlayerScore(player));
+	}
+
+	IEnumerator ReportResult(int success, int stars, int stars2)
+	{
+		WWWForm form = new WWWForm();
+		form.AddField("UID", BaseProfile.instance.uniqueid);
+		form.AddField("RESULT", success);
+		form.AddField("STARS", stars);
+		form.AddField("ENEMY_STARS", stars2);
+		WWW request = new WWW(LoginManager.serverURL + "api/method/battle_result", form);
+		while (!request.isDone)
+		{
+			yield return null;
+		}
+		AMJSONObject answer = request.error == null ? new AMJSONObject(request.text, false) : null;
+		if (answer == null || !answer.HasField("status") || !answer.GetField("status").b)
+		{
+			Debug.LogWarning("Battle result not taken: " + (request.error ?? request.text));
+			yield break;
+		}
+		if (UpdateFinishData != null)
+		{
+			UpdateFinishData((int)answer.GetField("rating").n, (int)answer.GetField("rating_delta").n, (int)answer.GetField("trophy").n);
 		}
 	}
 
@@ -123,5 +196,13 @@ public class MyGame : MonoBehaviour
 		return Mathf.Clamp(hp / 1000f, 0.5f, 2f);
 	}
 
-	public void MoveHand() { throw new NotImplementedException(); }
+	/// <summary>The tutorial hand moves from the first card to the field again and again, until a card is pressed.</summary>
+	public void MoveHand()
+	{
+		Vector3 from = cManager.deckCards[0].transform.position;
+		Vector3 to = FieldToScenePosition(new Vector2(BattleManager.LEFT_BRIDGE.x, BattleManager.PLAYER1_LEFT_TOWER.y - 3));
+		LeanTween.cancel(tutorialHand);
+		tutorialHand.transform.position = from;
+		LeanTween.value(tutorialHand, k => tutorialHand.transform.position = from + (to - from) * k, 0f, 1f, 1.5f).setOnComplete(MoveHand);
+	}
 }

@@ -46,7 +46,7 @@ public class RewardControl : MonoBehaviour
 		}
 		else if (ratingD == 0)
 		{
-			this.ratingDelta.text = "-" + ratingD;
+			this.ratingDelta.text = ratingD.ToString ();
 		}
 		else
 		{
