@@ -53,8 +53,8 @@ public class LoginManager : MonoBehaviour
 		{
 			yield return null;
 		}
-		AMJSONObject answer = request.error == null ? new AMJSONObject(request.text, false) : null;
-		if (answer == null || !answer.HasField("status") || !answer.GetField("status").b)
+		AMJSONObject answer = StatusAnswer(request);
+		if (answer == null)
 		{
 			// Back to the loading page, which checks the connection and retries.
 			Debug.LogWarning("Login failed: " + (request.error ?? request.text));
@@ -88,8 +88,8 @@ public class LoginManager : MonoBehaviour
 		{
 			yield return null;
 		}
-		AMJSONObject answer = request.error == null ? new AMJSONObject(request.text, false) : null;
-		if (answer != null && answer.HasField("status") && answer.GetField("status").b)
+		AMJSONObject answer = StatusAnswer(request);
+		if (answer != null)
 		{
 			BaseProfile.instance.playerName = answer.GetField("name").str;
 		}
@@ -97,5 +97,14 @@ public class LoginManager : MonoBehaviour
 		{
 			Debug.LogWarning("The name was not stored: " + (request.error ?? request.text));
 		}
+	}
+
+	/// <summary>
+	/// The answer of a server call that went through with "status": true, or null.
+	/// </summary>
+	public static AMJSONObject StatusAnswer(WWW request)
+	{
+		AMJSONObject answer = request.error == null ? new AMJSONObject(request.text, false) : null;
+		return answer != null && answer.HasField("status") && answer.GetField("status").b ? answer : null;
 	}
 }

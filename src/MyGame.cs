@@ -167,8 +167,8 @@ public class MyGame : MonoBehaviour
 		{
 			yield return null;
 		}
-		AMJSONObject answer = request.error == null ? new AMJSONObject(request.text, false) : null;
-		if (answer == null || !answer.HasField("status") || !answer.GetField("status").b)
+		AMJSONObject answer = LoginManager.StatusAnswer(request);
+		if (answer == null)
 		{
 			Debug.LogWarning("Battle result not taken: " + (request.error ?? request.text));
 			yield break;

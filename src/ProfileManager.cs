@@ -41,8 +41,8 @@ public class ProfileManager : MonoBehaviour
 		{
 			yield return null;
 		}
-		AMJSONObject answer = request.error == null ? new AMJSONObject(request.text, false) : null;
-		if (answer == null || !answer.HasField("status") || !answer.GetField("status").b)
+		AMJSONObject answer = LoginManager.StatusAnswer(request);
+		if (answer == null)
 		{
 			// Back to the loading page, which checks the connection and retries.
 			Debug.LogWarning("Profile load failed: " + (request.error ?? request.text));
