@@ -76,7 +76,6 @@ namespace AssetBundles
 		}
 
 		const int ChunkSize = 64;
-		static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(10) };
 		static string baseURL;
 
 		public static AssetBundleManager goInstanse;
@@ -139,7 +138,7 @@ namespace AssetBundles
 			long length = 0;
 			try
 			{
-				HttpResponseMessage response = client.GetAsync(download.url, HttpCompletionOption.ResponseHeadersRead).Result;
+				HttpResponseMessage response = WWW.client.GetAsync(download.url, HttpCompletionOption.ResponseHeadersRead).Result;
 				if (response.IsSuccessStatusCode)
 				{
 					length = response.Content.Headers.ContentLength ?? 0;

@@ -119,8 +119,7 @@ public class LeanTween : MonoBehaviour
 			catch (Exception e)
 			{
 				tweens.Remove(tween);
-				Engine.exceptions.Add(e);
-				Debug.LogError(e.GetType().Name + ": " + e.Message + "\n" + e.StackTrace);
+				Engine.Report(e);
 			}
 		}
 	}

@@ -79,11 +79,7 @@ namespace UnityEngine
             RunDestroyQueue();
         }
 
-        public static void Run(float seconds)
-        {
-            double end = unscaledTime + seconds - 1e-6;
-            while (unscaledTime < end) Step();
-        }
+        public static void Run(float seconds) => RunUntil(() => false, seconds);
 
         // Steps until cond() holds (checked before stepping and after each frame), at most maxSeconds of unscaled time.
         public static bool RunUntil(Func<bool> cond, float maxSeconds)

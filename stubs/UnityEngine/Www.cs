@@ -10,7 +10,7 @@ namespace UnityEngine
 {
     public sealed class WWW : CustomYieldInstruction, IDisposable
     {
-        static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(10) };
+        internal static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(10) };
 
         public WWW(string url) : this(url, (WWWForm)null) { }
 
