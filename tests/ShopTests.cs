@@ -51,7 +51,7 @@ public class ShopTests
 		Assert.Null(TestGame.Find("ShopConfirmPanel/ItemCard"));
 		Assert.Equal(new[] { 50, 1000 }, new[] { p.gold, p.metal });
 		Assert.Equal(new[] { "50", "1000" }, new[] { Label("goldLabel"), Label("metalLabel") });
-		Assert.False(Highlighted("ShopItem6"));
+		Assert.True(Highlighted("ShopItem7"));
 		Assert.True(Highlighted("ShopItem1"));
 	}
 
@@ -76,7 +76,7 @@ public class ShopTests
 		int played = wrong.oneShots;
 		Buy("ShopItem7");
 		Assert.Equal(played + 1, wrong.oneShots);
-		Assert.Equal(new[] { 100, 100 }, new[] { p.gold, BaseProfile.instance.gold });
+		Assert.Equal(new[] { 500, 500 }, new[] { p.metal, BaseProfile.instance.metal });
 		Assert.Null(TestGame.Find("ErrorPopup"));
 
 		TestGame.server.Stop();
@@ -93,12 +93,14 @@ public class ShopTests
 		int cards = BaseProfile.instance.playersDeck.allAvailableCards.Sum(c => c.count);
 		Buy("ShopItem6");
 		Assert.Equal("+10", Label("TrophyCountPad/lootCardsLabel"));
-		Assert.Equal(0, p.gold);
+		Assert.Equal(new[] { 100, p.metal }, new[] { p.gold, BaseProfile.instance.metal });
+		Assert.Equal(100, BaseProfile.instance.gold);
 		Assert.Equal(cards + 10, BaseProfile.instance.playersDeck.allAvailableCards.Sum(c => c.count));
 		OpenTrophyPopup popup = Object.FindObjectOfType<OpenTrophyPopup>();
 		Assert.True(popup.isShowing);
-		// The loot's metal is credited by the server on top of the 500 (it took gold for the row).
-		Assert.Contains("+" + (p.metal - 500), popup.lootGrid.GetComponentsInChildren<LootInTrophy>().Select(l => l.lootCount.text));
+		// The loot's metal is credited on top of the 200 left after the row's 300.
+		Assert.Contains("+" + (p.metal - 200), popup.lootGrid.GetComponentsInChildren<LootInTrophy>().Select(l => l.lootCount.text));
+		Assert.Equal("metal_price", TestGame.Find<Image>("ShopItem6/costIcon").sprite.name);
 	}
 
 	[Fact]

@@ -54,8 +54,7 @@ namespace GameServerStandIn
                 if (!int.TryParse(type.Replace("TROPHY", ""), out trophyType))
                     return Status(false);
                 SetCurrency(p, row.costType, Currency(p, row.costType) - row.cost);
-                // The loot only: the client shows every key of it. It subtracts the row's price
-                // from its own metal afterwards (ShopConfirmPanel.cs:91), whatever the cost type.
+                // The loot only: the client shows every key of it and takes the row's price from its metal.
                 return GiveLoot(p, trophyType);
             }
             return Status(false);

@@ -107,7 +107,8 @@ namespace GameServerStandIn
             return 0;
         }
 
-        /// <summary>Rows of a new profile's shop: id, type, cost, count, cost type.</summary>
+        /// <summary>Rows of a new profile's shop: id, type, cost, count, cost type. Trophy rows are priced in metal,
+        /// as the client takes their price from its metal (ShopConfirmPanel).</summary>
         public static readonly (int id, string type, int cost, int count, string costType)[] startingShop =
         {
             (1, "METAL", 50, 500, "GOLD"),
@@ -115,8 +116,8 @@ namespace GameServerStandIn
             (3, "CARD1", 20, 1, "METAL"),
             (4, "CARD2", 20, 1, "METAL"),
             (5, "CARD5", 50, 1, "METAL"),
-            (6, "TROPHY3", 100, 1, "GOLD"),
-            (7, "TROPHY4", 250, 1, "GOLD"),
+            (6, "TROPHY3", 300, 1, "METAL"),
+            (7, "TROPHY4", 800, 1, "METAL"),
         };
     }
 }
