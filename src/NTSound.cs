@@ -11,6 +11,7 @@ using UnityEngine;
 public class NTSound : MonoBehaviour
 {
 	private static readonly Dictionary<string, NTSound> sounds = new Dictionary<string, NTSound>(StringComparer.OrdinalIgnoreCase);
+	private static readonly List<NTSound> live = new List<NTSound>();
 
 	[SerializeField] private float _localVolume = 1;
 	private AudioSource _audio;
@@ -47,7 +48,7 @@ public class NTSound : MonoBehaviour
 	/// </summary>
 	public static void ApplyMusicVolume()
 	{
-		foreach (NTSound sound in sounds.Values)
+		foreach (NTSound sound in live)
 		{
 			if (sound != null)
 			{
@@ -68,9 +69,19 @@ public class NTSound : MonoBehaviour
 		holder.AddComponent<AudioSource>().clip = Resources.Load<AudioClip>("sounds/" + name);
 		sound = holder.AddComponent<NTSound>();
 		sound.audioSource.playOnAwake = false;
-		sound.audioSource.volume = volume * sound._localVolume;
 		sounds[name] = sound;
 		return sound;
+	}
+
+	void Awake()
+	{
+		live.Add(this);
+		audioSource.volume = volume * _localVolume;
+	}
+
+	void OnDestroy()
+	{
+		live.Remove(this);
 	}
 
 	public static void PlayOneShot(string name)

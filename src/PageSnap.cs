@@ -147,7 +147,7 @@ public class PageSnap : UIBehaviour
         SetContentSize(LayoutElementCount() - 1);
         if (cellIndex == CalculateMaxIndex())
         {
-            cellIndex--;
+            MoveToIndex(cellIndex - 1);
         }
     }
 
@@ -240,8 +240,8 @@ public class PageSnap : UIBehaviour
 
         if (toggles != null)
 		{
-            turnToggleOn = true;
-            toggles[cellIndex].isOn = true;
+            turnToggleOn = !toggles[CurrentIndex].isOn;
+            toggles[CurrentIndex].isOn = true;
 		}
     }
 
@@ -265,8 +265,8 @@ public class PageSnap : UIBehaviour
 
         if (toggles != null)
 		{
-            turnToggleOn = true;
-            toggles[cellIndex].isOn = true;
+            turnToggleOn = !toggles[CurrentIndex].isOn;
+            toggles[CurrentIndex].isOn = true;
 		}
     }
 

@@ -106,6 +106,9 @@ public class ToggleIMageButton : MonoBehaviour
         {
             bImage.SetNativeSize();
         }
+        _bState = bState;
+        _IsFixed = IsFixed;
+        _IsNativeSize = IsNativeSize;
     }
 
     void Init()

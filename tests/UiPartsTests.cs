@@ -45,6 +45,7 @@ public class UiPartsTests
 		PlayerPrefs.SetFloat("sound_volume", 0f);
 		BaseProfile.instance.uniqueid = "u7";
 		NTSound tap = NTSound.GetSound("tap");
+		NTSound win = new GameObject("winSound").AddComponent<NTSound>();   // a sound the scene holds
 		NTMusic music = new GameObject("music").AddComponent<NTMusic>();
 		PopupPanel panel = SettingsPanel(out SoundPanel s);
 		panel.OpenPanel(true);
@@ -57,10 +58,10 @@ public class UiPartsTests
 		Assert.Equal(0.5f, NTSound.volume);
 		c.Run("set soundSlider 0.3");
 		c.Run("tap soundToggle");
-		Assert.Equal(0f, tap.audioSource.volume);
+		Assert.Equal(new[] { 0f, 0f }, new[] { tap.audioSource.volume, win.audioSource.volume });
 		c.Run("tap soundToggle");   // restores the level it had
 		Assert.Equal(0.3f, PlayerPrefs.GetFloat("sound_volume"));
-		Assert.Equal(0.3f, tap.audioSource.volume);
+		Assert.Equal(new[] { 0.3f, 0.3f }, new[] { tap.audioSource.volume, win.audioSource.volume });
 
 		c.Run("set musicSlider 0");   // the slider crossing zero moves the toggle
 		Assert.False(s.musicToggle.isOn);
@@ -164,11 +165,8 @@ public class UiPartsTests
 		for (int i = 0; i < pages; i++)
 		{
 			Add<LayoutElement>("page" + i, grid.gameObject);
-			if (!wrap)
-			{
-				snap.Pagination = snap.Pagination ?? Add<CanvasGroup>("Pagination", canvas);
-				Add<Toggle>("dot" + i, snap.Pagination.gameObject);
-			}
+			snap.Pagination = snap.Pagination ?? Add<CanvasGroup>("Pagination", canvas);
+			Add<Toggle>("dot" + i, snap.Pagination.gameObject);
 		}
 		canvas.SetActive(true);
 		return snap;
@@ -199,22 +197,27 @@ public class UiPartsTests
 		RemoveElement remove = Add<Button>("remove", canvas).gameObject.AddComponent<RemoveElement>();
 		remove.GetComponent<Button>().onClick.Invoke();
 		Engine.Step();
-		remove.GetComponent<Button>().onClick.Invoke();   // the page in view goes
+		remove.GetComponent<Button>().onClick.Invoke();   // the page in view goes: the one before comes in view
 		Engine.Step();
 		Assert.Equal(2, snap.LayoutElementCount());
-		snap.SnapToNext();
-		Engine.Step();
 		Assert.Equal(-320f, snap.Viewport.anchoredPosition.x);
-		Assert.True(dots[1].isOn);
+		Assert.True(dots[1].isOn && !dots[2].isOn);
+		snap.SnapToNext();   // on the last page, then a dot tap still snaps
+		Engine.Step();
+		dots[0].isOn = true;
+		Engine.Step();
+		Assert.Equal(0f, snap.Viewport.anchoredPosition.x);
 
 		Fresh();
 		snap = Pager(3, true, out canvas);
+		dots = snap.Pagination.GetComponentsInChildren<Toggle>();
 		Transform pages = snap.Viewport;
 		snap.SnapToPrev();   // the last page comes round to the front
 		Engine.Step();
 		Assert.Equal("page2", pages.GetChild(0).name);
 		Assert.Equal(0f, snap.Viewport.anchoredPosition.x);
 		Assert.Equal(2, snap.CurrentIndex);
+		Assert.True(dots[2].isOn && !dots[0].isOn);
 		snap.SnapToNext();
 		Engine.Step();
 		snap.SnapToNext();   // on the last place the first page goes round to the end
@@ -297,7 +300,13 @@ public class UiPartsTests
 	{
 		Fresh();
 		Sprite on = Scenes.Blank("on"), off = Scenes.Blank("off");
-		Assert.True(ImageSwitch(false, on, off).interactable);
+		Button button = ImageSwitch(false, on, off);
+		Assert.True(button.interactable);
+		button.onClick.Invoke();
+		Engine.Step();
+		button.onClick.Invoke();   // on, off, on
+		Engine.Step();
+		Assert.Same(on, button.image.sprite);
 		Assert.False(ImageSwitch(true, on, off).interactable);
 	}
 
