@@ -1,6 +1,7 @@
 // The start: the host's part (what Unity's player does). It points the game at the server, builds the first scene
 // and runs the frame loop, reading typed commands from standard input (see README).
 using System;
+using System.IO;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 
@@ -12,6 +13,8 @@ public static class Program
 		{
 			Scenes.SetServer(args[0]);
 		}
+		// The device's PlayerPrefs, where an app keeps its data for this user; deleting the file begins afresh.
+		Engine.KeepPlayerPrefs(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "card-battle-game", "PlayerPrefs.json"));
 		Scenes.Start();
 		Commands commands = new Commands(true);
 		string line;
@@ -21,7 +24,7 @@ public static class Program
 			any = true;
 			if (!commands.Run(line))
 			{
-				return 0;
+				break;
 			}
 		}
 		if (!any)
@@ -30,6 +33,8 @@ public static class Program
 			Engine.RunUntil(Scenes.LoadingDone, 60f);
 			commands.Run("screen");
 		}
+		// The player saves PlayerPrefs on quit.
+		PlayerPrefs.Save();
 		return 0;
 	}
 }

@@ -52,6 +52,9 @@ namespace UnityEngine
             exceptions.Clear();
         }
 
+        // PlayerPrefs kept in this file from run to run, as the player keeps them on the device: read now, written on Save.
+        public static void KeepPlayerPrefs(string path) => PlayerPrefs.Load(path);
+
         // One frame: scene load, clock, Start, FixedUpdate, Update, coroutines and Invoke, LateUpdate, OnGUI, end of frame, Destroy.
         public static void Step()
         {
