@@ -33,7 +33,13 @@ public class Commands
 					Wait(Number(rest));
 					break;
 				case "tap":
-					Tap(Find(rest));
+					string[] tap = rest.Split(' ');
+					GameObject tapped = Find(tap[0]);
+					if (tap.Length > 2)
+					{
+						Engine.mousePosition = FieldPoint(Number(tap[1]), Number(tap[2]));
+					}
+					Tap(tapped);
 					break;
 				case "drag":
 					string[] drag = rest.Split(' ');
@@ -135,15 +141,20 @@ public class Commands
 	{
 		Engine.MouseDown(go);
 		Wait(0.2f);
-		Vector3 point = MyGame.instance != null ? MyGame.instance.FieldToScenePosition(new Vector2(x, y)) : new Vector3(x, y, 0f);
-		Engine.mousePosition = point;
+		Engine.mousePosition = FieldPoint(x, y);
 		Engine.MouseDrag(go);
 		Engine.Step();
 		Engine.MouseUp(go);
 		Engine.Step();
 	}
 
-	/// <summary>Each active Text: its path and its text; each active Slider: its path and its value.</summary>
+	static Vector3 FieldPoint(float x, float y)
+	{
+		return MyGame.instance != null ? MyGame.instance.FieldToScenePosition(new Vector2(x, y)) : new Vector3(x, y, 0f);
+	}
+
+	/// <summary>Each active Text and InputField: its path and its text; each active Slider: its path and its value; each
+	/// active, enabled Image with a sprite: its path and the sprite's name.</summary>
 	public static string Screen()
 	{
 		StringBuilder screen = new StringBuilder();
@@ -153,6 +164,16 @@ public class Commands
 			if (text != null && go.activeInHierarchy && !string.IsNullOrEmpty(text.text))
 			{
 				screen.Append(PathOf(go.transform)).Append(": ").Append(text.text).Append('\n');
+			}
+			InputField field = go.GetComponent<InputField>();
+			if (field != null && go.activeInHierarchy && !string.IsNullOrEmpty(field.text))
+			{
+				screen.Append(PathOf(go.transform)).Append(": ").Append(field.text).Append('\n');
+			}
+			Image image = go.GetComponent<Image>();
+			if (image != null && go.activeInHierarchy && image.enabled && image.sprite != null)
+			{
+				screen.Append(PathOf(go.transform)).Append(": ").Append(image.sprite.name).Append('\n');
 			}
 			Slider slider = go.GetComponent<Slider>();
 			if (slider != null && go.activeInHierarchy)

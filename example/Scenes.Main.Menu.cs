@@ -27,6 +27,15 @@ public static partial class Scenes
 		menu.countryFlag = Ui<Image>("countryFlag", canvas);
 		menu.padsForRating = Blanks("pad", 5);
 		menu.flagsForCountries = Blanks("flag", 10);
+		// The country choice: a button showing each flag, wired to SetPlayerCountry with its index.
+		GameObject countries = Obj("Countries", canvas);
+		for (int i = 0; i < menu.flagsForCountries.Length; i++)
+		{
+			int country = i;
+			Button choice = Ui<Button>("country" + i, countries);
+			choice.gameObject.AddComponent<Image>().sprite = menu.flagsForCountries[i];
+			choice.onClick.AddPersistentListener(() => menu.SetPlayerCountry(country), "SetPlayerCountry");
+		}
 		menu.noAdsButton = Ui<Button>("noAdsButton", canvas);
 
 		LoadingAtMainScript overlay = Ui<LoadingAtMainScript>("LoadingAtMain", canvas);

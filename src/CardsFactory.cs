@@ -59,9 +59,9 @@ public class CardsFactory
 		for (int i = 0; i < count; i++)
 		{
 			Vector2 at = pos;
-			if (count > 1)
+			if (i > 0)
 			{
-				float angle = 2f * Mathf.PI * i / count;
+				float angle = 2f * Mathf.PI * i / (count - 1);
 				at += new Vector2(Mathf.Cos(angle), Mathf.Sin(angle)) * 0.5f;
 			}
 			units.Add(new UnitInfo(playerIndex, ++lastUnitId, card, at));

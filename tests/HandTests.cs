@@ -58,8 +58,7 @@ public class HandTests
 		Assert.Same(held, my.army.cards[slot]);
 		Assert.Equal(units, b.GetPlayerUnits(0).Count);
 		Assert.True(card.canvasCard.gameObject.activeSelf);
-		Engine.mousePosition = my.FieldToScenePosition(new Vector2(8, 18));
-		Engine.MouseDown(my.cManager.gameObject);
+		TestGame.commands.Run("tap " + my.cManager.name + " 8 18");
 		Assert.InRange(b.GetPlayerOil(0), oil - held.cost, oil - held.cost + 0.5f);
 		Assert.Contains(b.GetPlayerUnits(0), u => u.cardInfo == held && Vector2.Distance(u.position, new Vector2(8, 18)) < 1.5f);
 		Assert.Empty(Engine.exceptions);
@@ -86,6 +85,9 @@ public class HandTests
 		TestGame.commands.Tap(TestGame.Find("ContinueButton"));
 		Assert.True(Engine.RunUntil(Scenes.LoadingDone, 60f));
 		p.Slot(3).status = SlotStatus.Empty;
+		// The player picks country 3 in the menu: its flag shows there and in the finish popup.
+		TestGame.commands.Tap(TestGame.Find("Countries/country3"));
+		Assert.Equal("flag3", TestGame.Find<Image>("countryFlag").sprite.name);
 		TestGame.commands.Tap(TestGame.Find("BattleButton"));
 		Engine.Step();
 		my.towers[3].MakeDamage(100000, 0);
@@ -97,6 +99,7 @@ public class HandTests
 		Assert.Equal("+40", Text("RwCt/ratingDelta"));
 		Assert.Equal(40, p.rating);
 		Assert.Equal("box_2", TestGame.Find<Image>("RwCt/boxImage").sprite.name);
+		Assert.Equal("flagLeft3", TestGame.Find<Image>("playerFlag").sprite.name);
 		Assert.True(my.winSound.audioSource.isPlaying);
 		Assert.Equal(3, my.finishPopup.starBoard.stars.Count(s => s.activeSelf));
 		Assert.Equal(0, my.finishPopup.starBoard2.stars.Count(s => s.activeSelf));
