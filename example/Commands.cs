@@ -160,25 +160,27 @@ public class Commands
 		StringBuilder screen = new StringBuilder();
 		foreach (GameObject go in Engine.AllObjects())
 		{
+			if (!go.activeInHierarchy)
+			{
+				continue;
+			}
 			Text text = go.GetComponent<Text>();
-			if (text != null && go.activeInHierarchy && !string.IsNullOrEmpty(text.text))
-			{
-				screen.Append(PathOf(go.transform)).Append(": ").Append(text.text).Append('\n');
-			}
 			InputField field = go.GetComponent<InputField>();
-			if (field != null && go.activeInHierarchy && !string.IsNullOrEmpty(field.text))
-			{
-				screen.Append(PathOf(go.transform)).Append(": ").Append(field.text).Append('\n');
-			}
 			Image image = go.GetComponent<Image>();
-			if (image != null && go.activeInHierarchy && image.enabled && image.sprite != null)
-			{
-				screen.Append(PathOf(go.transform)).Append(": ").Append(image.sprite.name).Append('\n');
-			}
 			Slider slider = go.GetComponent<Slider>();
-			if (slider != null && go.activeInHierarchy)
+			string[] values =
 			{
-				screen.Append(PathOf(go.transform)).Append(": ").Append(slider.value.ToString("0.###", CultureInfo.InvariantCulture)).Append('\n');
+				text != null && !string.IsNullOrEmpty(text.text) ? text.text : null,
+				field != null && !string.IsNullOrEmpty(field.text) ? field.text : null,
+				image != null && image.enabled && image.sprite != null ? image.sprite.name : null,
+				slider != null ? slider.value.ToString("0.###", CultureInfo.InvariantCulture) : null,
+			};
+			foreach (string value in values)
+			{
+				if (value != null)
+				{
+					screen.Append(PathOf(go.transform)).Append(": ").Append(value).Append('\n');
+				}
 			}
 		}
 		return screen.ToString();
