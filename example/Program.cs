@@ -14,7 +14,7 @@ public static class Program
 			Scenes.SetServer(args[0]);
 		}
 		// The device's PlayerPrefs, where an app keeps its data for this user; deleting the file begins afresh.
-		Engine.KeepPlayerPrefs(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "card-battle-game", "PlayerPrefs.json"));
+		Engine.KeepPlayerPrefs(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData, Environment.SpecialFolderOption.Create), "card-battle-game", "PlayerPrefs.json"));
 		Scenes.Start();
 		Commands commands = new Commands(true);
 		string line;
