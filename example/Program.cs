@@ -33,7 +33,8 @@ public static class Program
 			Engine.RunUntil(Scenes.LoadingDone, 60f);
 			commands.Run("screen");
 		}
-		// The player saves PlayerPrefs on quit.
+		// The player ends the scene on quit (each OnDestroy runs), then saves PlayerPrefs.
+		Engine.Quit();
 		PlayerPrefs.Save();
 		return 0;
 	}

@@ -1,3 +1,4 @@
+using System.IO;
 using System.Reflection;
 using AMEvents.Ad;
 using GameServerStandIn;
@@ -106,5 +107,28 @@ public class LoadingTests
 
 		Assert.True(Engine.RunUntil(InMainScene, 10f));
 		Assert.Equal(ads + 1, Interstitial.shown);
+	}
+
+	[Fact]
+	public void QuittingTheStartWhileTheLoadingPageIsUpKeepsTheMusicVolumeInTheFile()
+	{
+		GameServer server = TestGame.Reset();
+		string home = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+		TextReader input = System.Console.In;
+		string dataHome = System.Environment.GetEnvironmentVariable("XDG_DATA_HOME");
+		System.Environment.SetEnvironmentVariable("XDG_DATA_HOME", home);
+		System.Console.SetIn(new StringReader("wait 0.1\nquit\n"));
+		try
+		{
+			Assert.Equal(0, Program.Main(new[] { server.Url }));
+			Assert.Contains("\"music_volume\":[\"float\",\"0.5\"]", File.ReadAllText(Path.Combine(home, "card-battle-game", "PlayerPrefs.json")));
+		}
+		finally
+		{
+			System.Console.SetIn(input);
+			System.Environment.SetEnvironmentVariable("XDG_DATA_HOME", dataHome);
+			Directory.Delete(home, true);
+			TestGame.Reset();
+		}
 	}
 }

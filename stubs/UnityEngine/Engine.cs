@@ -34,9 +34,7 @@ namespace UnityEngine
         // SceneBuilder and quiet are kept (they are the host's wiring).
         public static void Reset()
         {
-            for (int round = 0; round < 10 && objects.Count > 0; round++)   // OnDestroy may make new objects
-                foreach (GameObject g in objects.ToArray())
-                    if (!g.destroyed && g.transform.parentTransform is null) DestroyNow(g);
+            Quit();
             objects.Clear(); behaviours.Clear(); coroutines.Clear(); invokes.Clear(); destroyQueue.Clear(); prefabs.Clear();
             pendingScene = null; activeScene = "";
             frameTime = DefaultFrameTime; frameCount = 0;
@@ -44,12 +42,20 @@ namespace UnityEngine
             mousePosition = Vector3.zero;
             Camera.hidden = null;
             Resources.cache.Clear();
-            PlayerPrefs.prefs.Clear();
+            PlayerPrefs.prefs.Clear(); PlayerPrefs.file = null;
             Application.ResetSettings();
             Ping.host = "127.0.0.1";
             Random.InitState(Random.DefaultSeed);
             lock (log) log.Clear();
             exceptions.Clear();
+        }
+
+        // What the player does when the game ends: every object destroyed (OnDestroy runs); PlayerPrefs are kept.
+        public static void Quit()
+        {
+            for (int round = 0; round < 10 && objects.Count > 0; round++)   // OnDestroy may make new objects
+                foreach (GameObject g in objects.ToArray())
+                    if (!g.destroyed && g.transform.parentTransform is null) DestroyNow(g);
         }
 
         // PlayerPrefs kept in this file from run to run, as the player keeps them on the device: read now, written on Save.
