@@ -114,7 +114,7 @@ public class AirStriker : Troops {
         {
             LeanTween.cancel(selfSprite.gameObject);
         }
-        LeanTween.rotateZ(selfSprite.gameObject, selfSprite.transform.rotation.z, delay);
+        LeanTween.rotateZ(selfSprite.gameObject, selfSprite.transform.eulerAngles.z, delay);
     }
 
     override protected void UpdatePath()

@@ -19,7 +19,7 @@ public class BaseTower : Tower {
 		deathSound.Add(NTSound.GetSound("TowerKill1"));
 		deathSound[0].audioSource.loop = false;
 		deathSound.Add(NTSound.GetSound("TowerKill2"));
-		deathSound[0].audioSource.loop = false;
+		deathSound[1].audioSource.loop = false;
 		base.Start();
 	}
 	/// <summary>

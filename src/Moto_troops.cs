@@ -19,7 +19,7 @@ public class Moto_troops : Troops {
 		deathSound.Add(NTSound.GetSound("moto_troops1Kill"));
 		deathSound[0].audioSource.loop = false;
 		deathSound.Add(NTSound.GetSound("moto_troops2Kill"));
-		deathSound[0].audioSource.loop = false;
+		deathSound[1].audioSource.loop = false;
 		
 		base.Start();
 	}

@@ -41,10 +41,10 @@ public class PathFinder
 
 	public PathFinder(int sizeR, int sizeC, int[,] field, int sizeScale)
 	{
-		// rows and cols are computed with the default scale of 2, before sizeScale is assigned.
-		// The grid size therefore does not depend on sizeScale, only the mapping into field does.
-		rows = sizeR*scale;
-		cols = sizeC*scale;
+		// rows and cols are the field's size magnified by sizeScale, the scale of the mapping into
+		// field.
+		rows = sizeR*sizeScale;
+		cols = sizeC*sizeScale;
 		MAX = rows*cols;
 		this.scale = sizeScale;
 		bestPoint = new Point(-1,-1);

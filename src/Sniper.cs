@@ -110,12 +110,13 @@ public class Sniper : Troops {
 		}else{
 			// The nearest unit is dropped for a tower when it is out of attack range.
 			if( !targetInRangeArea( this.unitInfo.position, tempEnemy.position) ) {
+				tempEnemy = null;
 				for(int k = 0; k < tempTowers.Count; k++ ) {
 					if( tempTowers[k].cardInfo.name != "main" ) {
 						tempEnemy = tempTowers[k];
 					}
 				}
-				// tempEnemy is not null on this path, so this check never changes the choice.
+				// With only the main tower left, the first tower is taken.
 				if( tempEnemy == null ) {
 					tempEnemy = tempTowers[0];
 				}

@@ -29,7 +29,8 @@ public class StarFinishPopup : FinishPopup
     public void Configure(int success, int stars, int stars2)
     {
         Configure(success);
-        // Each call adds another subscription, and OnDestroy removes only one of them.
+        // One subscription whatever the number of calls, so OnDestroy removes it.
+        MyGame.instance.UpdateFinishData -= UpdateFinishData;
         MyGame.instance.UpdateFinishData += UpdateFinishData;
         starBoard2.starsForShow = stars2;
         starBoard.starsForShow = stars;

@@ -203,12 +203,12 @@ public class Troops : Destroyable
         if (selfSprite != null)
         {
             slider.transform.localPosition = new Vector2(slider.transform.localPosition.x, slider.transform.localPosition.y + selfSprite.sprite.bounds.size.y);
-            imageLevel.transform.localPosition = new Vector2(slider.transform.localPosition.x, slider.transform.localPosition.y + selfSprite.sprite.bounds.size.y);
+            imageLevel.transform.localPosition = new Vector2(imageLevel.transform.localPosition.x, imageLevel.transform.localPosition.y + selfSprite.sprite.bounds.size.y);
         }
         else
         {
             slider.transform.localPosition = new Vector2(slider.transform.localPosition.x, slider.transform.localPosition.y);
-            imageLevel.transform.localPosition = new Vector2(slider.transform.localPosition.x, slider.transform.localPosition.y);
+            imageLevel.transform.localPosition = new Vector2(imageLevel.transform.localPosition.x, imageLevel.transform.localPosition.y);
         }
     }
 
@@ -277,6 +277,7 @@ public class Troops : Destroyable
                 {
                     isMoving = false;
                     startPos = path[0];
+                    unitInfo.position = startPos;
                     path.RemoveAt(0);
 
                     // A reached waypoint asks for a new path only if more than 0.5 has passed
@@ -288,8 +289,8 @@ public class Troops : Destroyable
                 }
                 else
                 {
-                    unitInfo.position.x = startPos.x + stepDelta * time * Mathf.Cos(stepDirection);
-                    unitInfo.position.y = startPos.y + stepDelta * time * Mathf.Sin(stepDirection);
+                    unitInfo.position.x = startPos.x + curDistance * Mathf.Cos(stepDirection);
+                    unitInfo.position.y = startPos.y + curDistance * Mathf.Sin(stepDirection);
                 }
                 curDistance -= stepDistance;
             }

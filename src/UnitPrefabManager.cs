@@ -52,12 +52,11 @@ public class UnitPrefabManager : MonoBehaviour
     {
         get
         {
-            // This fallback builds the component with new instead of AddComponent, so it gets no
-            // Awake and its dictionary stays empty. GetPrefab then returns null until a scene
-            // instance's Awake has run.
+            // Before a scene instance's Awake has run, the fallback is added to an object of its
+            // own, so its Awake fills the dictionary.
             if (_instance == null)
             {
-                _instance = new UnitPrefabManager();
+                _instance = new GameObject("UnitPrefabManager").AddComponent<UnitPrefabManager>();
             }
             return _instance;
         }

@@ -157,8 +157,9 @@ public class LeanTween : MonoBehaviour
 	public static LTDescr rotateZ(GameObject gameObject, float to, float time)
 	{
 		Transform t = gameObject.transform;
-		Quaternion q = t.rotation;
-		float start = 2f * Mathf.Atan2(q.z, q.w) * Mathf.Rad2Deg;
+		float start = t.eulerAngles.z;
+		// The shorter way round, so -90 and 270 are one angle.
+		to = start + ((to - start) % 360f + 540f) % 360f - 180f;
 		return Add(gameObject, start, to, time, z => t.rotation = Quaternion.Euler(0f, 0f, z));
 	}
 
