@@ -464,6 +464,7 @@ public class CardInfoPopupPanel : PopupPanel {
 			// and error paths.
 			upgradeInProgress = false;
 			AMUtils.AMJSONObject jobj = new AMUtils.AMJSONObject (www.text, false);
+			www.Dispose ();
 			if (jobj.HasField("status"))
 			{
 				if (jobj.GetField("status").b)
@@ -488,6 +489,8 @@ public class CardInfoPopupPanel : PopupPanel {
 						// InitiateOpenPanel then re-reads the deck level set just above.
 						InitiateOpenPanel(_cInfoNextLevel, _cRes);
 					}
+					else
+						InfoPopupController.ThrowUnknownError(false);
 				}
 				else
 				{
@@ -506,6 +509,7 @@ public class CardInfoPopupPanel : PopupPanel {
 		else
 		{
 			AnalytiAll.EventManager.LogEvent ("CardInfoPopupPanel.cs Error", Main.toDictionary("connection error", www.error));
+			www.Dispose ();
 			InfoPopupController.ThrowConnectionError(false);
 			upgradeInProgress = false;
 			yield break;

@@ -160,6 +160,7 @@ public class LoadingPageScript : MonoBehaviour
 			// A response containing "Error" lets the client through rather than blocking it.
 			if (request.text.Contains("Error")) {
 				isClientAllowed = true;
+				request.Dispose ();
 			} else {
 				AMJSONObject jobj = new AMJSONObject (request.text, false);
 				request.Dispose ();

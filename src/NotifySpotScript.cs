@@ -36,6 +36,8 @@ public class NotifySpotScript : MonoBehaviour
         this.gameObject.SetActive(true);
         this.text.text = count.ToString();
 
+        // A fade-out still running would hide the badge when it completes.
+        LeanTween.cancel(this.gameObject);
         LeanTween.value(this.gameObject, (float value) => {
             thisCanvasGroup.alpha = value;
         }, 0, 1, 0.5f);

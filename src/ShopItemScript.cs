@@ -242,7 +242,7 @@ public class ShopItemScript : MonoBehaviour
     void OnDestroy()
     {
         if (_allShopItems != null)
-            _allShopItems.Clear();
+            _allShopItems.Remove(this);
         if (ProfileManager.instance != null)
         {
             ProfileManager.instance.LoadingDone -= InitShopItem;

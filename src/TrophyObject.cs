@@ -516,7 +516,7 @@ public class TrophyObject : MonoBehaviour
             {
                 TrophyManager.instance.serverTimeStamp = jobj.GetField("server_time").str;
                 TrophyManager.instance.RefreshTimer(ID, jobj.GetField("end_time").str);
-                // COUNT is passed as the open time in seconds, which sets the new countdown
+                // COUNT is passed as the open time in milliseconds, which sets the new countdown
                 // length.
                 InitObject((int)jobj.GetField("slot_id").n, type.ToString(), jobj.GetField("STATUS").str, jobj.GetField("start_time").str, jobj.GetField("end_time").str, ((long)jobj.GetField("COUNT").n).ToString());
             }
@@ -670,6 +670,7 @@ public class TrophyObject : MonoBehaviour
             if (www.text.Contains("Error"))
             {
                 sendStartReq = false;
+                www.Dispose();
                 yield break;
             }
             InfoPopupController.HideErrors();
