@@ -62,8 +62,7 @@ namespace UnityEngine
             get => parentTransform is null ? localRot : parentTransform.rotation * localRot;
             set => localRot = parentTransform is null ? value : Quaternion.Inverse(parentTransform.rotation) * value;
         }
-        // 0..360 degrees, as Unity gives them; the game turns its objects about z alone.
-        public Vector3 eulerAngles => new Vector3(0f, 0f, (2f * Mathf.Atan2(rotation.z, rotation.w) * Mathf.Rad2Deg + 360f) % 360f);
+        public Vector3 eulerAngles => rotation.eulerAngles;
         public Vector3 position
         {
             get => parentTransform is null ? localPos

@@ -80,6 +80,9 @@ namespace UnityEngine
         }
 
 
+        // 0..360 degrees, as Unity gives them; the game turns its objects about z alone.
+        public Vector3 eulerAngles => new Vector3(0f, 0f, (2f * Mathf.Atan2(z, w) * Mathf.Rad2Deg + 360f) % 360f);
+
         public static Quaternion Inverse(Quaternion q) => new Quaternion(-q.x, -q.y, -q.z, q.w);
 
         public static Quaternion operator *(Quaternion a, Quaternion b) => new Quaternion(
