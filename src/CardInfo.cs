@@ -324,11 +324,10 @@ public class CardInfo
 			this._level = level;
 			return;
 		}
-		int num = level - card.level;
+		int levelDelta = level - card.level;
 		// Each level step multiplies by 1.1; two levels up gives 1.1^2 = 1.21, so hp 100 becomes
 		// CeilToInt(121.0) = 121. A lower level gives a factor below 1.
-		float num2 = Mathf.Pow(1.1f, (float)num);
-		int count = num;
+		float multiplier = Mathf.Pow(1.1f, levelDelta);
 		this._level = level;
 		// Only power_up cards scale their radius, range, speeds and armor; other classes keep
 		// them.
@@ -336,22 +335,17 @@ public class CardInfo
 		{
 			// Rounding up keeps a small non-zero value from dropping to zero, e.g. radius 2.5 at
 			// 1.1 becomes 3.
-			float num3 = (float)Mathf.CeilToInt(this._area_radius * num2);
-			this._area_radius = num3;
-			num3 = (float)Mathf.CeilToInt(this._range * num2);
-			this._range = num3;
-			num3 = (float)Mathf.CeilToInt(this._speed * num2);
-			this._speed = num3;
-			num3 = (float)Mathf.CeilToInt(this._hit_speed * num2);
-			this._hit_speed = num3;
-			num3 = (float)Mathf.CeilToInt(this._armor * num2);
-			this._armor = num3;
+			this._area_radius = Mathf.CeilToInt(this._area_radius * multiplier);
+			this._range = Mathf.CeilToInt(this._range * multiplier);
+			this._speed = Mathf.CeilToInt(this._speed * multiplier);
+			this._hit_speed = Mathf.CeilToInt(this._hit_speed * multiplier);
+			this._armor = Mathf.CeilToInt(this._armor * multiplier);
 		}
-		this._damage = Mathf.CeilToInt((float)this._damage * num2);
-		this._crown_damage = Mathf.CeilToInt((float)this._crown_damage * num2);
-		this._hp = Mathf.CeilToInt((float)this._hp * num2);
+		this._damage = Mathf.CeilToInt(this._damage * multiplier);
+		this._crown_damage = Mathf.CeilToInt(this._crown_damage * multiplier);
+		this._hp = Mathf.CeilToInt(this._hp * multiplier);
 		// Spawned units move up by the same number of levels, not by the multiplier.
-		this._spawn_level += count;
+		this._spawn_level += levelDelta;
 	}
 
 	/// <summary>
@@ -379,10 +373,10 @@ public class CardInfo
 		}
 		if (this.data.HasField("name"))
 		{
-			AMUtils.AMJSONObject field2 = this.data.GetField("name");
-			if (field2.IsString)
+			AMUtils.AMJSONObject field = this.data.GetField("name");
+			if (field.IsString)
 			{
-				this._name = field2.str;
+				this._name = field.str;
 			}
 			else
 			{
@@ -395,10 +389,10 @@ public class CardInfo
 		}
 		if (this.data.HasField("class"))
 		{
-			AMUtils.AMJSONObject field3 = this.data.GetField("class");
-			if (field3.IsString)
+			AMUtils.AMJSONObject field = this.data.GetField("class");
+			if (field.IsString)
 			{
-				this._cclass = field3.str;
+				this._cclass = field.str;
 			}
 			else
 			{
@@ -411,197 +405,182 @@ public class CardInfo
 		}
 		if (this.data.HasField("arena"))
 		{
-			AMUtils.AMJSONObject field4 = this.data.GetField("arena");
-			if (field4.IsString)
+			AMUtils.AMJSONObject field = this.data.GetField("arena");
+			if (field.IsString)
 			{
-				this._arena = field4.str;
+				this._arena = field.str;
 			}
 			else
 			{
 				Debug.Log("ERROR! CardInfo() Field \"arena\" is not string!");
 			}
 		}
-		else
-		{
-		}
 		if (this.data.HasField("cost"))
 		{
-			AMUtils.AMJSONObject field5 = this.data.GetField("cost");
-			if (field5.IsNumber)
+			AMUtils.AMJSONObject field = this.data.GetField("cost");
+			if (field.IsNumber)
 			{
-				this._cost = (int)field5.n;
+				this._cost = (int)field.n;
 			}
 			else
 			{
 				Debug.Log("ERROR! CardInfo() Field \"cost\" is not a number!");
 			}
 		}
-		else
-		{
-		}
 		if (this.data.HasField("country"))
 		{
-			AMUtils.AMJSONObject field6 = this.data.GetField("country");
-			if (field6.IsString)
+			AMUtils.AMJSONObject field = this.data.GetField("country");
+			if (field.IsString)
 			{
-				this._country = field6.str;
+				this._country = field.str;
 			}
 			else
 			{
 				Debug.Log("ERROR! CardInfo() Field \"country\" is not string!");
 			}
 		}
-		else
-		{
-		}
 		if (this.data.HasField("rarity"))
 		{
-			AMUtils.AMJSONObject field7 = this.data.GetField("rarity");
-			if (field7.IsString)
+			AMUtils.AMJSONObject field = this.data.GetField("rarity");
+			if (field.IsString)
 			{
-				this._rarity = field7.str;
+				this._rarity = field.str;
 			}
 			else
 			{
 				Debug.Log("ERROR! CardInfo() Field \"rarity\" is not string!");
 			}
 		}
-		else
-		{
-		}
 		if (this.data.HasField("count"))
 		{
-			AMUtils.AMJSONObject field8 = this.data.GetField("count");
-			if (field8.IsNumber)
+			AMUtils.AMJSONObject field = this.data.GetField("count");
+			if (field.IsNumber)
 			{
-				this._count = (int)field8.n;
+				this._count = (int)field.n;
 			}
 			else
 			{
 				Debug.Log("ERROR! CardInfo() Field \"count\" is not a number!");
 			}
 		}
-		else
-		{
-		}
 		if (this.data.HasField("area_radius"))
 		{
-			AMUtils.AMJSONObject field9 = this.data.GetField("area_radius");
-			if (field9.IsNumber)
+			AMUtils.AMJSONObject field = this.data.GetField("area_radius");
+			if (field.IsNumber)
 			{
-				this._area_radius = field9.n;
+				this._area_radius = field.n;
 			}
 		}
 		if (this.data.HasField("damage"))
 		{
-			AMUtils.AMJSONObject field10 = this.data.GetField("damage");
-			if (field10.IsNumber)
+			AMUtils.AMJSONObject field = this.data.GetField("damage");
+			if (field.IsNumber)
 			{
-				this._damage = (int)field10.n;
+				this._damage = (int)field.n;
 			}
 		}
 		if (this.data.HasField("crown_damage"))
 		{
-			AMUtils.AMJSONObject field11 = this.data.GetField("crown_damage");
-			if (field11.IsNumber)
+			AMUtils.AMJSONObject field = this.data.GetField("crown_damage");
+			if (field.IsNumber)
 			{
-				this._crown_damage = (int)field11.n;
+				this._crown_damage = (int)field.n;
 			}
 		}
 		if (this.data.HasField("type"))
 		{
-			AMUtils.AMJSONObject field12 = this.data.GetField("type");
-			if (field12.IsString)
+			AMUtils.AMJSONObject field = this.data.GetField("type");
+			if (field.IsString)
 			{
-				this._type = field12.str;
+				this._type = field.str;
 			}
 		}
 		if (this.data.HasField("target"))
 		{
-			AMUtils.AMJSONObject field13 = this.data.GetField("target");
-			if (field13.IsString)
+			AMUtils.AMJSONObject field = this.data.GetField("target");
+			if (field.IsString)
 			{
-				this._target = field13.str;
+				this._target = field.str;
 			}
 		}
 		if (this.data.HasField("hp"))
 		{
-			AMUtils.AMJSONObject field14 = this.data.GetField("hp");
-			if (field14.IsNumber)
+			AMUtils.AMJSONObject field = this.data.GetField("hp");
+			if (field.IsNumber)
 			{
-				this._hp = (int)field14.n;
+				this._hp = (int)field.n;
 			}
 		}
 		if (this.data.HasField("speed"))
 		{
-			AMUtils.AMJSONObject field15 = this.data.GetField("speed");
-			if (field15.IsNumber)
+			AMUtils.AMJSONObject field = this.data.GetField("speed");
+			if (field.IsNumber)
 			{
-				this._speed = field15.n;
+				this._speed = field.n;
 			}
 		}
 		if (this.data.HasField("hit_speed"))
 		{
-			AMUtils.AMJSONObject field16 = this.data.GetField("hit_speed");
-			if (field16.IsNumber)
+			AMUtils.AMJSONObject field = this.data.GetField("hit_speed");
+			if (field.IsNumber)
 			{
-				this._hit_speed = field16.n;
+				this._hit_speed = field.n;
 			}
 		}
 		if (this.data.HasField("range"))
 		{
-			AMUtils.AMJSONObject field17 = this.data.GetField("range");
-			if (field17.IsNumber)
+			AMUtils.AMJSONObject field = this.data.GetField("range");
+			if (field.IsNumber)
 			{
-				this._range = field17.n;
+				this._range = field.n;
 			}
 		}
 		if (this.data.HasField("spawn_unit"))
 		{
-			AMUtils.AMJSONObject field18 = this.data.GetField("spawn_unit");
-			if (field18.IsString)
+			AMUtils.AMJSONObject field = this.data.GetField("spawn_unit");
+			if (field.IsString)
 			{
-				this._spawn_unit = field18.str;
+				this._spawn_unit = field.str;
 			}
 		}
 		if (this.data.HasField("spawn_level"))
 		{
-			AMUtils.AMJSONObject field19 = this.data.GetField("spawn_level");
-			if (field19.IsNumber)
+			AMUtils.AMJSONObject field = this.data.GetField("spawn_level");
+			if (field.IsNumber)
 			{
-				this._spawn_level = (int)field19.n;
+				this._spawn_level = (int)field.n;
 			}
 		}
 		if (this.data.HasField("spawn_time"))
 		{
-			AMUtils.AMJSONObject field20 = this.data.GetField("spawn_time");
-			if (field20.IsNumber)
+			AMUtils.AMJSONObject field = this.data.GetField("spawn_time");
+			if (field.IsNumber)
 			{
-				this._spawn_time = (int)field20.n;
+				this._spawn_time = (int)field.n;
 			}
 		}
 		if (this.data.HasField("spawn_count"))
 		{
-			AMUtils.AMJSONObject field21 = this.data.GetField("spawn_count");
-			if (field21.IsNumber)
+			AMUtils.AMJSONObject field = this.data.GetField("spawn_count");
+			if (field.IsNumber)
 			{
-				this._spawn_count = (int)field21.n;
+				this._spawn_count = (int)field.n;
 			}
 		}
 		if (this.data.HasField("lifetime"))
 		{
-			AMUtils.AMJSONObject field22 = this.data.GetField("lifetime");
-			if (field22.IsNumber)
+			AMUtils.AMJSONObject field = this.data.GetField("lifetime");
+			if (field.IsNumber)
 			{
-				this._lifetime = (int)field22.n;
+				this._lifetime = (int)field.n;
 			}
 		}
 		if (this.data.HasField("exit_time"))
 		{
-			AMUtils.AMJSONObject field23 = this.data.GetField("exit_time");
-			if (field23.IsNumber)
+			AMUtils.AMJSONObject field = this.data.GetField("exit_time");
+			if (field.IsNumber)
 			{
-				this._exit_time = field23.n;
+				this._exit_time = field.n;
 			}
 		}
 		else
@@ -611,18 +590,18 @@ public class CardInfo
 		}
 		if (this.data.HasField("armor"))
 		{
-			AMUtils.AMJSONObject field24 = this.data.GetField("armor");
-			if (field24.IsNumber)
+			AMUtils.AMJSONObject field = this.data.GetField("armor");
+			if (field.IsNumber)
 			{
-				this._armor = field24.n;
+				this._armor = field.n;
 			}
 		}
 		if (this.data.HasField("exit_type"))
 		{
-			AMUtils.AMJSONObject field25 = this.data.GetField("exit_type");
-			if (field25.IsNumber)
+			AMUtils.AMJSONObject field = this.data.GetField("exit_type");
+			if (field.IsNumber)
 			{
-				this._exit_type = (int)field25.n;
+				this._exit_type = (int)field.n;
 			}
 		}
 		else
@@ -638,27 +617,9 @@ public class CardInfo
 	/// </summary>
 	public string ToString()
 	{
-		string text = string.Concat (new object[]
-		{
-			"Card id:",
-			this._id,
-			" ",
-			this._name,
-			" ",
-			this._cclass,
-			" ",
-			this._arena,
-			" cost:",
-			this._cost,
-			" ",
-			this._country,
-			" ",
-			this._rarity,
-			" count:",
-			this._count,
-			" level:",
-			this._level
-		});
+		string text = "Card id:" + this._id + " " + this._name + " " + this._cclass + " " + this._arena
+			+ " cost:" + this._cost + " " + this._country + " " + this._rarity + " count:" + this._count
+			+ " level:" + this._level;
 		if (this._area_radius > 0f)
 		{
 			text = text + " area_radius:" + this._area_radius;
