@@ -108,7 +108,7 @@ public class AirStriker : Troops {
         selfSprite.transform.rotation = Quaternion.Euler(0f, 0f, -(angle + Mathf.PI*0.5f)*Mathf.Rad2Deg);
         if (selfShadow != null)
         {
-            selfShadow.transform.rotation = Quaternion.Euler(0f, 0f, -(angle + Mathf.PI*0.5f)*Mathf.Rad2Deg);;
+            selfShadow.transform.rotation = Quaternion.Euler(0f, 0f, -(angle + Mathf.PI*0.5f)*Mathf.Rad2Deg);
         }
         if (LeanTween.isTweening(selfSprite.gameObject))
         {

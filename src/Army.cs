@@ -104,9 +104,9 @@ public class Army
         // Played card goes to the back of the queue; the next queued card (slot 4) fills its hand
         // slot and slots 5 to 7 move up one. Needs at least eight cards.
         _cards[cardIndex] = _cards[4];
-        _cards[4] = _cards[5];;
+        _cards[4] = _cards[5];
         _cards[5] = _cards[6];
-        _cards[6] = _cards[7];;
+        _cards[6] = _cards[7];
         _cards[7] = card;
     }
 

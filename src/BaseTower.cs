@@ -164,7 +164,7 @@ public class BaseTower : Tower {
 		sliderLevel.transform.localScale = new Vector2(sliderLevel.transform.localScale.x * slider.transform.localScale.x / sc, 1);
 		slider.transform.localScale = new Vector2(sc, 0.2f);
 		// Unlike the base version, no sprites are loaded here.
-		sliderLevelText.text = level.ToString() + "";
-		levelText.text = level.ToString() + "";
+		sliderLevelText.text = level.ToString();
+		levelText.text = level.ToString();
 	}
 }

@@ -80,7 +80,7 @@ public class CardInfoPopupPanel : PopupPanel {
 		// is built at that level.
 		if (cInfo.level != level )
 		{
-			_cInfo = new CardInfo(cInfo, level, -1f);
+			_cInfo = new CardInfo(cInfo, level);
 		}else{
 			_cInfo = cInfo;
 		}
@@ -96,7 +96,7 @@ public class CardInfoPopupPanel : PopupPanel {
 		{
 			// The next-level copy exists only when upgradable; every "+gain" block below is
 			// skipped while it is null.
-			_cInfoNextLevel = new CardInfo(_cInfo, _cInfo.level + 1, -1f);
+			_cInfoNextLevel = new CardInfo(_cInfo, _cInfo.level + 1);
 		}else{
 			_cInfoNextLevel = null;
 		}

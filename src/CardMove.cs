@@ -67,7 +67,7 @@ public class CardMove
 		this._card = units[0].cardInfo;
 		this._position = units[0].position;
 		// Units appear exit_time after the move time, on the local game clock.
-		this._bornLocalTimeMs = moveTimeMs + (float)this.card.exit_time;
+		this._bornLocalTimeMs = moveTimeMs + this.card.exit_time;
 		this._bornGlobalTimeMs = GameTimer.instance.GetGlobalTimeByLocalGameTimeMs(this._bornLocalTimeMs);
 		for (int i = 0; i < this._units.Count; i++)
 		{
@@ -78,21 +78,7 @@ public class CardMove
 
 	public void show()
 	{
-		Debug.Log(string.Concat (new object[] {
-			"Player ",
-			this._playerIndex,
-			" move: ",
-			this.card.id,
-			"(",
-			this.card.name,
-			") cost=",
-			this.card.cost,
-			" to (",
-			this._position.x,
-			",",
-			this._position.y,
-			") at ",
-			(int)this._bornLocalTimeMs
-		}));
+		Debug.Log("Player " + this._playerIndex + " move: " + this.card.id + "(" + this.card.name + ") cost="
+			+ this.card.cost + " to (" + this._position.x + "," + this._position.y + ") at " + (int)this._bornLocalTimeMs);
 	}
 }

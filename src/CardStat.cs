@@ -56,11 +56,11 @@ public class CardStat
 
 	public AMUtils.AMJSONObject ToJsonObject()
 	{
-		AMUtils.AMJSONObject aMJSONObject = new AMUtils.AMJSONObject();
-		aMJSONObject.AddField("card_id", this.p_id);
-		aMJSONObject.AddField("lvl", this.p_level);
+		AMUtils.AMJSONObject json = new AMUtils.AMJSONObject();
+		json.AddField("card_id", this.p_id);
+		json.AddField("lvl", this.p_level);
 		// "hz" carries the usage count.
-		aMJSONObject.AddField("hz", this.p_usageCount);
-		return aMJSONObject;
+		json.AddField("hz", this.p_usageCount);
+		return json;
 	}
 }

@@ -103,18 +103,18 @@ public class Destroyable : Unit {
 	}
 	protected virtual void UpdateTargets(){
 		// Starting distance. An enemy at 20000 or more is never chosen.
-		float f = 20000;
-		UnitInfo unitInfo1 = null;
+		float nearestDistance = 20000;
+		UnitInfo nearest = null;
 
 		foreach (UnitInfo oneMan in _units){
 			float d = getDistance(unitInfo.position, oneMan.position);
 			Destroyable unit = oneMan.unit as Destroyable;
-			if (d < f && (BattleManager.instance.MatchTargetAndType(unitInfo.cardInfo.target, oneMan.cardInfo.type)) && unit != null && unit.isAvailable){
-				f = d;
-				unitInfo1 = oneMan;
+			if (d < nearestDistance && (BattleManager.instance.MatchTargetAndType(unitInfo.cardInfo.target, oneMan.cardInfo.type)) && unit != null && unit.isAvailable){
+				nearestDistance = d;
+				nearest = oneMan;
 			}
 		}
-		nearestTarget = unitInfo1;
+		nearestTarget = nearest;
 		isTargetChanged = false;
 		// isTargetChanged is also true on every call that finds no target.
 		if (activeTarget != nearestTarget || activeTarget == null){
@@ -143,8 +143,8 @@ public class Destroyable : Unit {
 		sliderFill.sprite = Resources.Load<Sprite> ("game/health/slider_fill_" + (unitInfo.playerIndex + 1).ToString () + "New");
 		sliderLevel.sprite = Resources.Load<Sprite> ("game/health/slider_lvl_" + (unitInfo.playerIndex + 1).ToString ());
 		imageLevel.sprite = Resources.Load<Sprite> ("game/health/slider_lvl_" + (unitInfo.playerIndex + 1).ToString ());
-		sliderLevelText.text = level.ToString() + "";
-		levelText.text = level.ToString() + "";
+		sliderLevelText.text = level.ToString();
+		levelText.text = level.ToString();
 	}
 	public override void Start () {
 		base.Start();
@@ -174,7 +174,7 @@ public class Destroyable : Unit {
 				} else {
 					// Outline channels are ussr red, usa green and germany blue, so state 1 means
 					// a full channel. The sprites drop to 0.65 alpha.
-					unitOutline.outlineColor = new Color (1f * (float)currentPUColor.pwrUp_1, 1f * (float)currentPUColor.pwrUp_2, 1f * (float)currentPUColor.pwrUp_3, 1);
+					unitOutline.outlineColor = new Color (currentPUColor.pwrUp_1, currentPUColor.pwrUp_2, currentPUColor.pwrUp_3, 1);
 					selfSprite.color = new Color (1, 1, 1, 0.65f);
 					if (headGO != null) {
 						SpriteRenderer childSprite = headGO.GetComponent<SpriteRenderer>();

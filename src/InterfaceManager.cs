@@ -247,7 +247,7 @@ public class InterfaceManager : MonoBehaviour
                 // Table index is level - 1, so level 1 reads entry 0; a level of 0 or less would
                 // index out of range.
                 expLabel.text = BaseProfile.instance.trunkExp + "/" + BaseProfile.expToNextLevel[BaseProfile.instance.level - 1];
-                expSlider.value = (float)BaseProfile.instance.trunkExp / (float)BaseProfile.expToNextLevel[BaseProfile.instance.level - 1];
+                expSlider.value = (float)BaseProfile.instance.trunkExp / BaseProfile.expToNextLevel[BaseProfile.instance.level - 1];
             }
         }
         if(ratingPad != null && padsForRating != null && padsForRating.Length > 0)

@@ -65,8 +65,8 @@ public class Miner : Support {
 	public override void init() {
 		base.init();
 		// Sprite path is numbered 1 or 2 from playerIndex 0 or 1.
-		imageLevel.sprite = Resources.Load<Sprite>("game/health/slider_lvl_" + (unitInfo.playerIndex + 1) + "");
-		levelText.text = ""+ level +"";
+		imageLevel.sprite = Resources.Load<Sprite>("game/health/slider_lvl_" + (unitInfo.playerIndex + 1));
+		levelText.text = level.ToString();
 	}
 	/// <summary>
 	/// Ignores the timer value; the animation only resumes once IsExit is set.

@@ -122,8 +122,7 @@ public class PathFinder
 		StartAStar();
 		// The path goes to the best cell found within the goal radius, which need not be finish
 		// itself.
-		List<Point> path_found = GetBestPath(bestPoint);
-		return path_found; 
+		return GetBestPath(bestPoint);
 	}
 
 	void ShowPath()
@@ -304,17 +303,13 @@ public class PathFinder
 
 	public Point Vector2ToPoint(Vector2 vec)
 	{
-		Point res;
 		// Field x maps to the grid column and field y to the row, both scaled and rounded.
-		res = new Point(Mathf.RoundToInt(vec.y*scale), Mathf.RoundToInt(vec.x*scale)); 
-		return res;
+		return new Point(Mathf.RoundToInt(vec.y*scale), Mathf.RoundToInt(vec.x*scale));
 	}
 
 	public Vector2 PointToVector2(Point p)
 	{
-		Vector2 res;
-		res = new Vector2((0f+p.c)/(0f+scale), (0f+p.r)/(0f+scale));
-		return res;
+		return new Vector2((0f+p.c)/(0f+scale), (0f+p.r)/(0f+scale));
 	}
 }
 
@@ -332,7 +327,7 @@ public class Point : System.IComparable{
 
 	public static float Distance(Point a, Point b)
 	{
-		return Mathf.Sqrt((float)((b.r-a.r)*(b.r-a.r)+(b.c-a.c)*(b.c-a.c)));
+		return Mathf.Sqrt((b.r-a.r)*(b.r-a.r)+(b.c-a.c)*(b.c-a.c));
 	}
 	public override string ToString(){
 		return "(r:"+this.r+",c:"+this.c+")";

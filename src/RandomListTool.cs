@@ -18,13 +18,13 @@ static class RandomListTool
 		// Shuffles a copy, so the caller's list is left unchanged. A null list throws.
 		List<string> list = new List<string>(arr);
 
-		return list.OrderBy(item => _random.Next()).ToList();;
+		return list.OrderBy(item => _random.Next()).ToList();
 	}
 
 	public static List<int> RandomizeIntegers(List<int> arr)
 	{
 		List<int> list = new List<int>(arr);
 
-		return list.OrderBy(item => _random.Next()).ToList();;
+		return list.OrderBy(item => _random.Next()).ToList();
 	}
 }

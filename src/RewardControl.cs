@@ -30,16 +30,16 @@ public class RewardControl : MonoBehaviour
 	{
 		// One badge per 200 rating, clamped to 0..15; sprite names run from 2, so rating 650 gives
 		// index 3 and sprite "game/rating/5".
-		int num = (int)((float)rating / 200f);
-		if (num < 0)
+		int ratingIndex = (int)(rating / 200f);
+		if (ratingIndex < 0)
 		{
-			num = 0;
+			ratingIndex = 0;
 		}
-		if (num > 15)
+		if (ratingIndex > 15)
 		{
-			num = 15;
+			ratingIndex = 15;
 		}
-		this.ratingImage.sprite = Resources.Load<Sprite> (string.Format ("game/rating/" + (num + 2)));
+		this.ratingImage.sprite = Resources.Load<Sprite> ("game/rating/" + (ratingIndex + 2));
 		if (ratingD > 0)
 		{
 			this.ratingDelta.text = "+" + ratingD;

@@ -61,11 +61,7 @@ public class ShopItemScript : MonoBehaviour
         {
             if (_allShopItems != null && _allShopItems.Count > 0)
             {
-                return _allShopItems.Count(x =>
-                {
-                    bool y = true;
-                    return x.isHighlighted == y;
-                });
+                return _allShopItems.Count(x => x.isHighlighted);
             }
             return 0;
         }

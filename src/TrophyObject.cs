@@ -368,7 +368,7 @@ public class TrophyObject : MonoBehaviour
             {
                 slider.gameObject.SetActive(true);
                 // With 3 wins of 5 needed, the bar shows 0.6.
-                slider.value = (float)currentWin / (float)needWin;
+                slider.value = (float)currentWin / needWin;
             }
             if (timeLabel != null)
             {
@@ -422,7 +422,7 @@ public class TrophyObject : MonoBehaviour
             slider.gameObject.SetActive(true);
             // This is the elapsed fraction. With openTime 3600 and 900 seconds left, the bar shows
             // 0.75.
-            slider.value = (float)((double)(openTime - remTime) / (double)openTime);
+            slider.value = (float)((double)(openTime - remTime) / openTime);
         }
 
         // When both labels exist, the countdown goes to activeTimeLabel and timeLabel is hidden.
@@ -709,8 +709,7 @@ public class TrophyObject : MonoBehaviour
             long strTime = long.Parse(jobj.GetField("start_time").str);
             eTime /= 1000;
             strTime /= 1000;
-            long trtTime = eTime - strTime;
-            NotificationSetter.instance.delaySeconds = Mathf.CeilToInt((float)trtTime); ;
+            NotificationSetter.instance.delaySeconds = Mathf.CeilToInt(eTime - strTime);
             NotificationSetter.instance.SetNotifWithDialog();
         }
         else
