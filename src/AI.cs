@@ -101,7 +101,7 @@ public class AI
             }
             // The first move waits for 3 extra resource on top of the card cost, capped at 10 so
             // an expensive card can still be played at full resource.
-            if (BattleManager.instance.GetPlayerOil(_playerIndex) >= Mathf.Min(GetCardCost(nextCard) + waitElixir, 10))
+            if (BattleManager.instance.GetPlayerOil(_playerIndex) >= Mathf.Min(GetCardCost(nextCard) + waitElixir, BattleManager.MAX_OIL))
             {
                 MakeMove();
             }
@@ -260,7 +260,7 @@ public class AI
             // Extra wait shrinks by one per move: 4 for the first move, 3 for the second, none
             // from the fifth on, with the same cap of 10.
             int waitElixir = Mathf.Max(4 - movesCount, 0);
-            if (BattleManager.instance.GetPlayerOil(_playerIndex) >= Mathf.Min(GetCardCost(nextCard) + waitElixir, 10))
+            if (BattleManager.instance.GetPlayerOil(_playerIndex) >= Mathf.Min(GetCardCost(nextCard) + waitElixir, BattleManager.MAX_OIL))
             {
                 MakeMove();
             }
@@ -284,7 +284,7 @@ public class AI
                 // 10.
                 waitElixir = 5;
             }
-            if (BattleManager.instance.GetPlayerOil(_playerIndex) >= Mathf.Min(GetCardCost(nextCard) + waitElixir, 10))
+            if (BattleManager.instance.GetPlayerOil(_playerIndex) >= Mathf.Min(GetCardCost(nextCard) + waitElixir, BattleManager.MAX_OIL))
             {
                 MakeMove();
             }

@@ -25,7 +25,7 @@ public class AirStrike : Support {
             _supportGo = value;
         }
     }
-    int x;
+    int droppedBombs;
 
     public override void Start()
     {
@@ -76,21 +76,21 @@ public class AirStrike : Support {
         float randomX;
         float randomY;
         float waiter;
-        // x counts the small bombs dropped. After the fourth one, doEffect runs GoBomb instead.
-        if( x < 4 )
+        // After the fourth small bomb, doEffect runs GoBomb instead.
+        if( droppedBombs < 4 )
         {
             randomX = Random.Range(-0.45f , 0.45f);
             randomY = Random.Range(-0.45f , 0.45f);
-            // The index is copied into a local so each tween callback keeps its own bomb after x
-            // is incremented.
-            int ran = x;
+            // The index is copied into a local so each tween callback keeps its own bomb after
+            // droppedBombs is incremented.
+            int bombIndex = droppedBombs;
             // Jitters the bomb's current position by up to 0.45 on each axis.
-            bombs[ran].transform.position = new Vector2(bombs[ran].transform.position.x + randomX , bombs[ran].transform.position.y  + randomY);
-            bombs[ran].GetComponent<SpriteRenderer>().enabled = true;
-            Efbombs[ran].Stop(true);
+            bombs[bombIndex].transform.position = new Vector2(bombs[bombIndex].transform.position.x + randomX , bombs[bombIndex].transform.position.y  + randomY);
+            bombs[bombIndex].GetComponent<SpriteRenderer>().enabled = true;
+            Efbombs[bombIndex].Stop(true);
             moveSound[0].Play();
-            LeanTween.scale(bombs[ran] , new Vector2(0.5f , 0.5f), 1f).onComplete = ()=> { attackSound[0].Play(); bombs[ran].GetComponent<SpriteRenderer>().enabled = false; Efbombs[ran].Play(true); };
-            x += 1;
+            LeanTween.scale(bombs[bombIndex] , new Vector2(0.5f , 0.5f), 1f).onComplete = ()=> { attackSound[0].Play(); bombs[bombIndex].GetComponent<SpriteRenderer>().enabled = false; Efbombs[bombIndex].Play(true); };
+            droppedBombs += 1;
             waiter = Random.Range(0.1f, 0.35f);
             // The next bomb follows 0.1 to 0.35 seconds later.
             Invoke("doEffect" , waiter);

@@ -27,8 +27,8 @@ public class Building : Destroyable {
 		base.Update();
 		if (isAvailable){
 			// Age in milliseconds on the global clock. lifeTime is compared in the same unit.
-			float p = (float)(GameTimer.instance.GetGlobalTimeMs() - unitInfo.bornGlobalTimeMs);
-			if (isAlive && p > lifeTime){
+			float age = (float)(GameTimer.instance.GetGlobalTimeMs() - unitInfo.bornGlobalTimeMs);
+			if (isAlive && age > lifeTime){
 				KillUnit();
 			}else
 			if (LifeTimer != null) {
@@ -37,7 +37,7 @@ public class Building : Destroyable {
 				}
 				// Fraction of life left. With a lifetime of 30000 and an age of 7500, the fill is
 				// 0.75.
-				LifeTimer.fillAmount = (lifeTime - p) / lifeTime;
+				LifeTimer.fillAmount = (lifeTime - age) / lifeTime;
 			}
 		}
 	}

@@ -30,15 +30,15 @@ public class FinishSelector : MonoBehaviour
 	/// <summary>
 	/// 1 is a win, -1 a loss, and any other value counts as a draw.
 	/// </summary>
-	public void SetStatus(int st)
+	public void SetStatus(int status)
 	{
-		Debug.Log(st);
-		if (st == 1)
+		Debug.Log(status);
+		if (status == 1)
 		{
 			this.statusF(true, false, false);
 			this.StatusText.text = Localization.GetText("winner");
 		}
-		else if (st == -1)
+		else if (status == -1)
 		{
 			this.statusF(false, true, false);
 			this.StatusText.text = Localization.GetText("loser");
@@ -53,19 +53,19 @@ public class FinishSelector : MonoBehaviour
 	/// <summary>
 	/// Exactly one of the three flags is true; SetActive is only called when the state differs.
 	/// </summary>
-	private void statusF(bool s1, bool s2, bool s3)
+	private void statusF(bool win, bool lose, bool draw)
 	{
-		if (this.FinishWin.activeSelf != s1)
+		if (this.FinishWin.activeSelf != win)
 		{
-			this.FinishWin.SetActive(s1);
+			this.FinishWin.SetActive(win);
 		}
-		if (this.FinishLose.activeSelf != s2)
+		if (this.FinishLose.activeSelf != lose)
 		{
-			this.FinishLose.SetActive(s2);
+			this.FinishLose.SetActive(lose);
 		}
-		if (this.FinishDraw.activeSelf != s3)
+		if (this.FinishDraw.activeSelf != draw)
 		{
-			this.FinishDraw.SetActive(s3);
+			this.FinishDraw.SetActive(draw);
 		}
 	}
 }

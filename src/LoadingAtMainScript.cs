@@ -73,13 +73,13 @@ public class LoadingAtMainScript : MonoBehaviour
 
 
 	IEnumerator PreloadPanels () {
-		int mI = panelsToPreload.Length;
+		int panelCount = panelsToPreload.Length;
 
 		yield return new WaitForFixedUpdate ();
 
 		// Each panel is opened and closed once before the overlay goes away. Null entries are
 		// skipped.
-		for (int i = 0; i < mI; ++i) {
+		for (int i = 0; i < panelCount; ++i) {
 			if (panelsToPreload[i] == null) {
 				continue;
 			}

@@ -15,44 +15,44 @@ public class OpenTrophyPopup : PopupPanel
         lootList = lootGrid.GetComponentsInChildren<LootInTrophy>(true).ToList();
 
         int onBound;
-        int helper = 0;
+        int filledSlots = 0;
         if (loot != null && loot.Count > 0)
         {
             onBound = loot.Count - lootList.Count;
             if (onBound > 0)
             {
-                LootInTrophy newGO;
+                LootInTrophy newLoot;
                 Vector3 tempPos;
                 for (int i = 0; i < onBound; i++)
                 {
-                    newGO = Instantiate(lootSpacer);
-                    newGO.transform.SetParent(lootGrid);
-                    newGO.transform.localScale = Vector3.one;
-                    tempPos = newGO.transform.localPosition;
+                    newLoot = Instantiate(lootSpacer);
+                    newLoot.transform.SetParent(lootGrid);
+                    newLoot.transform.localScale = Vector3.one;
+                    tempPos = newLoot.transform.localPosition;
                     // Zero z keeps the new item in the grid's plane whatever position Instantiate
                     // gave it.
                     tempPos.z = 0f;
-                    newGO.transform.localPosition = tempPos;
-                    lootList.Add(newGO);
+                    newLoot.transform.localPosition = tempPos;
+                    lootList.Add(newLoot);
                 }
             }
 
             onBound = loot.Count;
             for (int i = 0; i < onBound; i++)
             {
-                helper++;
+                filledSlots++;
                 // Dictionary keys and values enumerate in the same order, so index i pairs a key
                 // with its own count.
                 lootList[i].gameObject.SetActive(true);
                 lootList[i].SetLoot(loot.Keys.ElementAt(i), loot.Values.ElementAt(i));
             }
         }
-        // helper counts the filled slots; every slot after it is hidden, and with null or empty
-        // loot all of them are.
-        if (helper < lootList.Count)
+        // Every slot after the filled ones is hidden, and with null or empty loot all of them
+        // are.
+        if (filledSlots < lootList.Count)
         {
             onBound = lootList.Count;
-            for (int i = helper; i < onBound; i++)
+            for (int i = filledSlots; i < onBound; i++)
             {
                 lootList[i].gameObject.SetActive(false);
             }

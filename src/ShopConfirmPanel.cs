@@ -64,11 +64,11 @@ public partial class ShopConfirmPanel : PopupPanel {
         // StartBuyItem returns.
         buyingInProgress = true;
 
-        WWWForm bodyJson = new WWWForm();
-        bodyJson.AddField("UID", BaseProfile.instance.uniqueid);
-        bodyJson.AddField("ID", itemID);
+        WWWForm form = new WWWForm();
+        form.AddField("UID", BaseProfile.instance.uniqueid);
+        form.AddField("ID", itemID);
 
-        WWW _requestBuyItem = new WWW(LoginManager.serverURL + "api/method/buy_no_inapp", bodyJson);
+        WWW _requestBuyItem = new WWW(LoginManager.serverURL + "api/method/buy_no_inapp", form);
         while (!_requestBuyItem.isDone) {
             yield return null;
         }

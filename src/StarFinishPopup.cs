@@ -81,15 +81,15 @@ public class StarFinishPopup : FinishPopup
         Time.timeScale = val;
     }
 
-    public void StartTweens(int scs)
+    public void StartTweens(int status)
     {
         // 1 plays the win sound, -1 the lose sound, and any other value plays none. The status
         // comes from the value stored in Configure.
-        if (scs == 1)
+        if (status == 1)
         {
             MyGame.instance.winSound.Play();
         }
-        else if(scs == -1)
+        else if(status == -1)
         {
             MyGame.instance.loseSound.Play();
         }

@@ -312,7 +312,7 @@ public class Troops : Destroyable
 
     /// <summary>
     /// Rotations start only when no tween is running on that object, so a turn in progress is never
-    /// restarted each frame. 57.29578 converts radians to degrees.
+    /// restarted each frame.
     /// </summary>
     protected override void rotateToDirection(float angle = 0, bool IsTarget = false, float delay = 0.1f)
     {
@@ -323,7 +323,7 @@ public class Troops : Destroyable
                 // Atan2(x, y) on (self - target) gives the z-angle that points the sprite at the
                 // target.
                 Vector2 directionForRotate = unitInfo.position - targetPosition;
-                LeanTween.rotateZ(headGO, Mathf.Atan2(directionForRotate.x, directionForRotate.y) * 57.29578f - selfSprite.gameObject.transform.rotation.z, delay);
+                LeanTween.rotateZ(headGO, Mathf.Atan2(directionForRotate.x, directionForRotate.y) * Mathf.Rad2Deg - selfSprite.gameObject.transform.rotation.z, delay);
             }
         }
         
@@ -332,7 +332,7 @@ public class Troops : Destroyable
             if (!LeanTween.isTweening(selfSprite.gameObject))
             {
                 Vector2 directionForRotate = unitInfo.position - targetPosition;
-                float angleForRotate = Mathf.Atan2(directionForRotate.x, directionForRotate.y) * 57.29578f - selfSprite.gameObject.transform.rotation.z;
+                float angleForRotate = Mathf.Atan2(directionForRotate.x, directionForRotate.y) * Mathf.Rad2Deg - selfSprite.gameObject.transform.rotation.z;
                 LeanTween.rotateZ(selfSprite.gameObject, angleForRotate, delay);
             }
         }
@@ -345,7 +345,7 @@ public class Troops : Destroyable
                 if (!LeanTween.isTweening(selfSprite.gameObject))
                 {
                     Vector2 directionForRotate = unitInfo.position - path[0];
-                    float angleForRotate = Mathf.Atan2(directionForRotate.x, directionForRotate.y) * 57.29578f - selfSprite.gameObject.transform.rotation.z;
+                    float angleForRotate = Mathf.Atan2(directionForRotate.x, directionForRotate.y) * Mathf.Rad2Deg - selfSprite.gameObject.transform.rotation.z;
                     LeanTween.rotateZ (selfSprite.gameObject, angleForRotate, delay);
                 }
             }

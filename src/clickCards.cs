@@ -138,19 +138,19 @@ public class clickCards : MonoBehaviour {
         Vector2 newPosition = pos;
         // An invalid drop point falls back to the first valid cell further up the same column;
         // Vector2.down means none was found.
-        bool canVind = CanCreateUnit(newPosition);
-        if (!canVind)
+        bool canCreate = CanCreateUnit(newPosition);
+        if (!canCreate)
         {
             newPosition = newUnitPosition(pos);
             if (newPosition != Vector2.down)
             {
-                canVind = true;
+                canCreate = true;
             }
         }
         
         // Oil is checked again at drop time, since the card could be dragged before it was
         // affordable.
-        if (canVind && BattleManager.instance.GetPlayerOil(MyGame.instance.playerIndex) >= info.cost) {
+        if (canCreate && BattleManager.instance.GetPlayerOil(MyGame.instance.playerIndex) >= info.cost) {
             List<UnitInfo> iUnits = CardsFactory.instance.GetUnitInfo(MyGame.instance.playerIndex, info, newPosition);
             UnitFactory.instance.CreateUnits(iUnits);
             NewCard(iUnits);
@@ -172,7 +172,7 @@ public class clickCards : MonoBehaviour {
     bool CanCreateUnit(Vector2 position) {
         // Field bounds: x from 0 to 21 and y from 0 to 29, both exclusive. Cards with exit_type 0
         // may be placed anywhere inside them.
-        if (position.x > 0 && position.y > 0 && position.x < 21 && position.y < 29) {
+        if (position.x > 0 && position.y > 0 && position.x < BattleManager.FIELD_SIZE.c && position.y < BattleManager.FIELD_SIZE.r) {
             if (info.exit_type == 0)
             {
                 return true;
@@ -194,8 +194,8 @@ public class clickCards : MonoBehaviour {
     }
     
     Vector2 newUnitPosition(Vector2 position) {
-        if (position.x > 0 && position.y > 0 && position.x < 21 && position.y < 29) {
-            for (int i=(int)position.y; i < 29; i++)
+        if (position.x > 0 && position.y > 0 && position.x < BattleManager.FIELD_SIZE.c && position.y < BattleManager.FIELD_SIZE.r) {
+            for (int i=(int)position.y; i < BattleManager.FIELD_SIZE.r; i++)
             {
                 if (MyGame.instance.clickCards[i, (int)position.x] == 1 || 
                     MyGame.instance.clickCards[i, (int)position.x] == 3)
