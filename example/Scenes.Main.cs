@@ -33,7 +33,7 @@ public static partial class Scenes
 		BuildBattleButton(canvas);
 	}
 
-	/// <summary>The managers, the menu's labels and the loading overlay (main menu issue).</summary>
+	/// <summary>The managers, the menu's labels and the loading overlay.</summary>
 	static partial void BuildMenu(GameObject managers, GameObject canvas, InterfaceManager menu);
 
 	static partial void BuildShopPanel(GameObject canvas, PopupPanel panel);

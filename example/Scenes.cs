@@ -61,7 +61,7 @@ public static partial class Scenes
 		}
 	}
 
-	/// <summary>The battle scene (battle issue).</summary>
+	/// <summary>The battle scene.</summary>
 	static partial void BuildGame();
 
 	/// <summary>A root object of the scene, inactive until the whole scene is built.</summary>

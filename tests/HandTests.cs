@@ -71,7 +71,7 @@ public class HandTests
 		StartBattle("BattleButton", 0f);
 		Profile p = server.GetProfile(BaseProfile.instance.uniqueid);
 
-		// Player 0's main tower falls: a loss at rating 0 changes nothing ("0", it used to show "-0").
+		// Player 0's main tower falls: a loss at rating 0 changes nothing ("0", not "-0").
 		my.towers[2].MakeDamage(100000, 0);
 		Engine.Run(5f);
 		Assert.Equal("Defeat", Text("FinishPopup/topPad/FhSt/StatusText"));

@@ -1,4 +1,4 @@
-// Stand-in for the game's server: the assets folder (R1 probe, R9 manifest and scene bundle).
+// Stand-in for the game's server: the assets folder (the platform folder probe, the manifest and the scene bundle).
 using System;
 using System.IO;
 using System.Linq;

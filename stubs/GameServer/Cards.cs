@@ -1,4 +1,4 @@
-// Stand-in for the game's server: card data and the card upgrade (R3, update_card).
+// Stand-in for the game's server: card data and the card upgrade (update_card).
 using System;
 using System.Collections.Generic;
 using System.IO;

@@ -1,4 +1,4 @@
-// Stand-in for the game's server: the soft-currency shop (R4, buy_no_inapp).
+// Stand-in for the game's server: the soft-currency shop (buy_no_inapp).
 using System.Linq;
 using System.Text.Json.Nodes;
 

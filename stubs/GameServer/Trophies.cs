@@ -1,4 +1,4 @@
-// Stand-in for the game's server: trophy slots and loot (R5-R8: start_trophy, open_trophy, open_pay_trophy, open_win_trophy).
+// Stand-in for the game's server: trophy slots and loot (start_trophy, open_trophy, open_pay_trophy, open_win_trophy).
 using System.Collections.Generic;
 using System.Linq;
 using System.Text.Json.Nodes;

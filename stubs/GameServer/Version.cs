@@ -1,4 +1,4 @@
-// Stand-in for the game's server: the version check (R2, get_current_version).
+// Stand-in for the game's server: the version check (get_current_version).
 using System.Text.Json.Nodes;
 
 namespace GameServerStandIn

@@ -31,8 +31,8 @@ namespace UnityEngine
         {
             get
             {
-                foreach (Object c in Engine.FindAll(typeof(Camera)))
-                    if (((Camera)c).enabled) return (Camera)c;
+                foreach (Camera c in Engine.FindAll(typeof(Camera)))
+                    if (c.enabled) return c;
                 if (hidden == null)
                 {
                     var go = new GameObject("Main Camera") { asset = true };

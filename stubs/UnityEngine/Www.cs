@@ -12,7 +12,7 @@ namespace UnityEngine
     {
         internal static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(10) };
 
-        public WWW(string url) : this(url, (WWWForm)null) { }
+        public WWW(string url) : this(url, null) { }
 
         // GET, or POST of the form's fields (application/x-www-form-urlencoded). error is null on 2xx, else
         // "<code> <reason>" (e.g. "404 Not Found"), or the transport failure's message.
