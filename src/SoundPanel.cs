@@ -60,17 +60,17 @@ public class SoundPanel : MonoBehaviour
         panel = GetComponent<PopupPanel>();
         if (panel != null)
         {
-            bool open = false;
+            bool alreadyWired = false;
 
             for (int i = 0; i < panel.onOpenPanel.GetPersistentEventCount(); ++i)
             {
                 if (panel.onOpenPanel.GetPersistentMethodName(i) == "OnOpenSoundPanel")
                 {
-                    open = true;
+                    alreadyWired = true;
                     break;
                 }
             }
-            if (!open)
+            if (!alreadyWired)
             {
                 panel.onOpenPanel.AddListener(OnOpenSoundPanel);
             }
